@@ -1,0 +1,92 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Webkit;
+using System.Collections.Specialized;
+using CydeRio.Core;
+
+namespace App.Shared{
+	[Activity (Label = "Wake Up!")]			
+	public class DevotionsListPanel:CydeRio.UI.CoreV5.CustomWebviewPanel
+	{
+		protected int mListId;
+		protected int mPreSortTagId = -1;
+
+        public override void LoadCustom (string aOpt1, string aOpt2, NameValueCollection aParams)
+		{
+			base.LoadCustom (aOpt1, aOpt2, aParams); //really important!
+		    CydeRio_App.INSTANCE.hud.SetSection("Devotions");
+            // Maps each series key to its index in aSortDescriptions; an unknown or null key
+            // leaves -1, meaning no preselected series.
+            switch (aOpt2) {
+                case "galrevo_cares":
+                    mPreSortTagId = 0;
+                    break;
+                case "standing_firm_mens_devotional":
+                    mPreSortTagId = 1;
+                    break;
+                case "galrevo_cares_for_kids":
+                    mPreSortTagId = 2;
+                    break;
+                case "hiding_gods_word":
+                    mPreSortTagId = 3;
+                    break;
+                case "espanol":
+                    mPreSortTagId = 4;
+                    break;
+            
+            }
+            CydeRio_Tools.RunOnUIThread(delegate
+                {
+                    SetupUI();
+                });
+
+		}
+
+        public void SetupUI()
+	    {
+            CydeRio_App.INSTANCE.HideLoadingPanel();
+            // The order of these descriptions must match the indices 0 to 4 above. They are quoted
+            // without escaping, so a double quote in a Lang value would break the script.
+            string preGlobalScript = "var aSortDescriptions = [\"" + Lang.SORT_DESC_GALREVO_CARES + "\", \"" + Lang.SORT_DESC_STANDING_FIRM_MEN + "\", \"" + Lang.SORT_DESC_GALREVO_CARES_KIDS + "\", \"" + Lang.SORT_DESC_HIDING_GODS_WORD + "\", \"" + Lang.SORT_DESC_GALREVO_LE_IMPORTA + "\"];";
+
+            preGlobalScript += " var preSortTagId = " + mPreSortTagId.ToString() + ";";
+            string[] jsFiles = { "DevotionsListPanel.js", "slick.min.js", "moment.min.js"};
+            string[] cssFiles = { "DevotionsListPanel.css", "slick.css"};
+            string mainPageUrl = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
+            
+		    CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
+		    WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
+            panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
+
+            AddRefresh();
+			// Subscribes again on every SetupUI call; repeated calls give repeated refreshes.
+			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected virtual void GotNotification(string aUrl)
+        {
+            //trigger auto refresh
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+        }
+
+        public override void Refresh (object sender, System.EventArgs e)
+		{
+			base.Refresh (sender, e);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+		}
+
+	    public override void ButtonActionReceived (string aAction, string aId, NameValueCollection aParams)
+	    {  
+		    switch (aAction) {
+		    case "example_button_action":
+			    break;
+		    }
+        }
+        
+	}
+}

@@ -1,0 +1,66 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Webkit;
+using System.Collections.Specialized;
+using CydeRio.Core;
+
+namespace App.Shared{
+	[Activity (Label = "Wake Up!")]			
+	public class QuestionAnswerListPanel:CydeRio.UI.CoreV5.CustomWebviewPanel
+	{
+		protected int mListId;
+	 	public override void LoadCustom (string aOpt1, string aOpt2, NameValueCollection aParams)
+		{
+			base.LoadCustom (aOpt1, aOpt2, aParams); //really important!
+            CydeRio_App.INSTANCE.hud.SetSection("Questions & Answers");
+ 			// SetupUI changes views, so it runs on the UI thread.
+ 			CydeRio_Tools.RunOnUIThread(delegate
+		    {
+                SetupUI();
+			});
+		}
+
+        public void SetupUI()
+	    {
+            CydeRio_App.INSTANCE.HideLoadingPanel();
+            string preGlobalScript = "";
+            string[] jsFiles = { "BaseContentList.js", "QuestionAnswerListPanel.js", "moment.min.js"};
+            string[] cssFiles = { "BaseContentList.css", "QuestionAnswerListPanel.css"};
+            string mainPageUrl = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
+
+	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
+
+	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
+            panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
+            AddRefresh();
+			// Each SetupUI call subscribes once more, so notifications trigger as many refreshes
+			// as there have been calls.
+			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected virtual void GotNotification(string aUrl)
+        {
+            //trigger auto refresh
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+        }
+
+        public override void Refresh (object sender, System.EventArgs e)
+		{
+			base.Refresh (sender, e);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+		}
+
+	    public override void ButtonActionReceived (string aAction, string aId, NameValueCollection aParams)
+	    {  
+		    switch (aAction) {
+		    case "example_button_action":
+			    break;
+		    }
+        }
+	}
+}

@@ -1,0 +1,8 @@
+using Android.OS;
+
+namespace CydeRio.Core
+{
+    public class CydeRio_UserInputDelegates
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CydeRio.Core
+{
+    public class CydeRio_UserInterfaceDelegates
+    {
+    }
+}
