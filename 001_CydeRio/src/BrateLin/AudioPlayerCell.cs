@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using System.Net.Http;
-using Java.Net;
 using Android.Util;
 using System.Timers;
 

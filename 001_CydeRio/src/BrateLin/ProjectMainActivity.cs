@@ -24,7 +24,6 @@ using Android.Widget;
 using Com.Solnetra;
 using CydeRio.Core;
 using CydeRio.UI.CoreV5;
-using Java.Net;
 using Newtonsoft.Json;
 
 namespace BrateLin {

@@ -14,9 +14,6 @@ using Android.Graphics;
 using Android.Util;
 using CydeRio.UI.CoreV5;
 using Android.Net;
-using static BrateLin.UI.Holders.CustomHeaderHolder;
-using static BrateLin.UI.Holders.CustomProfileHolder;
-using static BrateLin.UI.Holders.CustomBadgesHolder;
 
 namespace BrateLin.Activities
 {

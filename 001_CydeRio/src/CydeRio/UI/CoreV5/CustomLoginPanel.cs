@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using System.Collections.Specialized;
 using Android.Net;
-using Java.Net;
 
 namespace CydeRio.UI.CoreV5
 {

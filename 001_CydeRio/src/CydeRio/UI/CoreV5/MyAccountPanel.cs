@@ -7,7 +7,6 @@ namespace CydeRio.UI.CoreV5
     using Android.Graphics.Drawables;
     using Android.OS;
     using Android.Runtime;
-    using Android.Support.Design.Widget;
     using Android.Views;
     using Android.Views.InputMethods;
     using Android.Widget;
