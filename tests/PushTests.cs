@@ -16,7 +16,15 @@ namespace Tests
 	[Collection ("Push")]
 	public class PushTests
 	{
-		class TestContext : Context { }
+		class TestContext : Context
+		{
+			public readonly List<Intent> Broadcasts = new List<Intent> ();
+			public override void SendBroadcast (Intent intent)
+			{
+				Broadcasts.Add (intent);
+				base.SendBroadcast (intent);
+			}
+		}
 
 		class Recorder : Java.Lang.Object, ISendPushTagsCallBack, PushManager.IGetTagsListener, PushManager.IMergeUserCallback
 		{
@@ -35,11 +43,12 @@ namespace Tests
 			public override string OnGenerateNotification (string p0) => "Factory: " + Newtonsoft.Json.Linq.JObject.Parse (p0) ["title"];
 		}
 
-		readonly Context ctx = new TestContext ();
+		readonly TestContext ctx = new TestContext ();
 		readonly PushManager pm;
 
 		public PushTests ()
 		{
+			PushManager.InitializePushManager (ctx, "APP-0001", "sender-0001");
 			pm = PushManager.GetInstance (ctx);
 			pm.RegisterForPushNotifications ();
 		}
@@ -127,6 +136,17 @@ namespace Tests
 			Assert.Null (pm.LaunchNotification);
 			pm.ClearPushHistory ();
 			Assert.Empty (pm.PushHistory);
+		}
+
+		[Fact]
+		public void DeliveredPushIsBroadcastWithItsCustomData ()
+		{
+			var push = "{\"title\":\"t\",\"message\":\"m\",\"url\":\"/2/12\",\"userdata\":{\"u\":\"x\"}}";
+			Sdk.Deliver (push);
+			var intent = Assert.Single (ctx.Broadcasts);
+			Assert.Equal (ctx.PackageName + "." + PushManager.PushReceiveEvent, intent.Action);
+			Assert.Equal (push, intent.GetStringExtra (PushManager.PushReceiveEvent));
+			Assert.Equal ("{\"u\":\"x\"}", pm.GetCustomData (intent.Extras));
 		}
 
 		[Fact]

@@ -5,14 +5,12 @@ function Content() {}
 
 Content.prototype.initialize = function (json) {
 	json = json || {};
-	this.raw = json;
 	this.id = parseInt(json.content_id, 10) || 0;
 	this.name = json.content_name || "";
 	this.description = json.content_description || "";
 	this.image = json.content_image || "";
 	this.date = json.content_date || "";
 	this.audio = json.content_stringoption1 || "";
-	this.buckets = json.content_buckets || [];
 	this.tags = json.content_tags || [];
 	this.actions = json.content_actions || [];
 	this.numComments = json.content_numcomments || 0;
@@ -34,13 +32,11 @@ function User() {}
 
 User.prototype.initialize = function (json) {
 	json = json || {};
-	this.raw = json;
 	this.id = parseInt(json.user_id, 10) || 0;
 	this.firstname = json.user_firstname || "";
 	this.lastname = json.user_lastname || "";
 	this.name = $.trim(this.firstname + " " + this.lastname);
 	this.icon = json.user_icon || "";
-	this.email = json.user_email || "";
 	return this;
 };
 

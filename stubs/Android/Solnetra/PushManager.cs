@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace SolnetraSdk
@@ -77,7 +78,7 @@ namespace SolnetraSdk
 
 		public static PushManager getInstance (Context context)
 		{
-			Context ??= context;
+			Context = context;
 			return instance ??= new PushManager ();
 		}
 
@@ -148,6 +149,9 @@ namespace SolnetraSdk
 		public List<object> getPushHistory () => new List<object> (History);
 		public void clearPushHistory () => History.Clear ();
 
+		// A push bundle (the broadcast's extras) holds the push JSON; its custom data is the "userdata" object.
+		public string getCustomData (Bundle pushBundle) => JObject.Parse (pushBundle.GetString ("PUSH_RECEIVE_EVENT") ?? "{}") ["userdata"]?.ToString (Formatting.None);
+
 		public static int scheduleLocalNotification (Context context, string message, Bundle extras, int seconds)
 		{
 			Local [++lastLocalId] = new LocalNotification (message, extras, seconds);
@@ -183,6 +187,7 @@ namespace SolnetraSdk
 			Purchases.Add (new InAppPurchase (transactionId, unitPrice.Value, productName, dateUtc));
 
 		// Host call: a push arrives on the device. pushJson is its JSON: {"title", "message", "url", "richPage", "userdata", ...}.
+		// It goes into the history, the badge and the launch notification, is shown, opens its rich page, and is broadcast.
 		public static void Deliver (string pushJson)
 		{
 			var push = JObject.Parse (pushJson);
@@ -200,6 +205,7 @@ namespace SolnetraSdk
 				Shown.Add (text);
 			}
 			RichPage = (string) push ["richPage"] ?? RichPage;
+			Context?.SendBroadcast (new Intent (Context.PackageName + ".PUSH_RECEIVE_EVENT").PutExtra ("PUSH_RECEIVE_EVENT", pushJson));
 		}
 
 		// Host calls: the user acts on the open rich page, or closes it.
