@@ -9,12 +9,12 @@ using Android.Views;
 
 namespace Android.App
 {
-	public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+	public enum Result { Canceled = 0 }
 
-	public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
+	public enum StartCommandResult { Sticky = 1 }
 
 	[Flags]
-	public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+	public enum StartCommandFlags { }
 
 	public class Application : ContextWrapper
 	{
@@ -87,6 +87,14 @@ namespace Android.App
 	{
 		public ActivityGroup () { LocalActivityManager = new LocalActivityManager (this, false); }
 		public LocalActivityManager LocalActivityManager { get; }
+
+		protected internal override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			foreach (var child in LocalActivityManager.Children.Values)
+				child.End ();
+			LocalActivityManager.Children.Clear ();
+		}
 	}
 
 	// Hosts child activities: each lives in its own Window whose DecorView the parent places in its views.

@@ -55,7 +55,11 @@ namespace Android.Host
 				.SelectMany (a => a.GetTypes ()).ToList ();
 			foreach (var l in new System.Collections.IList [] { Activities, Dialogs, Toasts, ExternalIntents, Alarms, Errors, Receivers, Permissions })
 				l.Clear ();
-			Notifications.Clear (); SystemServices.Clear (); Services.Clear (); offset = 0;
+			Notifications.Clear (); SystemServices.Clear (); Services.Clear ();
+			lock (gate) {
+				queue.Clear ();
+				offset = 0;
+			}
 			if (ui == null) {
 				ui = new Thread (Loop) { IsBackground = true, Name = "main" };
 				ui.Start ();
@@ -190,9 +194,9 @@ namespace Android.Host
 		{
 			if (intentPackageMismatch (i) || !f.Actions.Contains (i.Action))
 				return false;
-			var uri = i.Data == null ? null : new System.Uri (i.Data.ToString ());
+			System.Uri.TryCreate (i.Data?.ToString (), UriKind.Absolute, out var uri);
 			if (f.DataScheme == null)
-				return uri == null;
+				return i.Data == null;
 			return uri != null && f.DataScheme == uri.Scheme && (f.DataHost == null || f.DataHost == uri.Host) && (f.DataPathPrefix == null || uri.AbsolutePath.StartsWith (f.DataPathPrefix));
 		}
 

@@ -49,8 +49,10 @@ namespace Android.Host
 		});
 
 		// The shown web page navigates to url (its links and page messages): the WebViewClient decides, as on a device.
-		public static bool Page (string url) => Run (() => {
-			var web = Visible ().OfType<WebView> ().LastOrDefault ();
+		// The page is the named web view, else the last shown one the app gave a client (the app's page), else the last shown.
+		public static bool Page (string url, string name = null) => Run (() => {
+			var shown = Visible ().OfType<WebView> ();
+			var web = name != null ? Find (name) as WebView : shown.LastOrDefault (w => w.WebViewClient != null) ?? shown.LastOrDefault ();
 			web?.Navigate (url);
 			return web != null;
 		});
@@ -79,15 +81,17 @@ namespace Android.Host
 			if (Top != null)
 				foreach (var line in Describe (Top.Window.DecorView))
 					sb.AppendLine (line);
-			foreach (var d in Dialogs) {
+			foreach (var d in Dialogs.ToList ()) {
 				sb.AppendLine ("-- dialog --");
 				foreach (var line in d.Lines ())
 					sb.AppendLine ("  " + line);
 			}
-			foreach (var t in Toasts.TakeLast (3))
-				sb.AppendLine ("toast: " + t);
-			foreach (var n in Notifications)
-				sb.AppendLine ("notification " + n.Key + ": " + n.Value.Title + " - " + n.Value.Text);
+			lock (Toasts)
+				foreach (var t in Toasts.TakeLast (3))
+					sb.AppendLine ("toast: " + t);
+			lock (Notifications)
+				foreach (var n in Notifications)
+					sb.AppendLine ("notification " + n.Key + ": " + n.Value.Title + " - " + n.Value.Text);
 			return sb.ToString ();
 		});
 

@@ -8,5 +8,6 @@ namespace Android.OS
 		internal readonly Dictionary<string, object> Values = new Dictionary<string, object> ();
 
 		public string GetString (string key) => Values.GetValueOrDefault (key) as string;
+		public void PutString (string key, string value) => Values [key] = value;
 	}
 }

@@ -63,8 +63,9 @@ namespace Android.Views
 		public bool Enabled { get; set; } = true;
 		public IViewParent Parent { get; internal set; }
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
-		public int Width { get; internal set; }
-		public int Height { get; internal set; }
+		// No layout pass: every view is as wide as the screen and has no height.
+		public int Width => 1080;
+		public int Height => 0;
 		public float TranslationY { get; set; }
 		public float ScaleX { get; set; } = 1;
 		public float PivotX { get; set; }

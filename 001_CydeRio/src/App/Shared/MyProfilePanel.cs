@@ -105,7 +105,7 @@ namespace App.Shared
 
                 case "close":
                     {
-                        BrateLin.ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<LinearLayout>(Resource.Id.custom_panel), BrateLin.ProjectMainActivity.PINSTANCE.slideDown);
+                        BrateLin.ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<LinearLayout>(BrateLin.Resource.Id.custom_panel), BrateLin.ProjectMainActivity.PINSTANCE.slideDown);
                         break;
                     }
 

@@ -41,10 +41,17 @@ namespace CydeRio.Core
 		public virtual void Setup()
 		{
 			CreateUser();
-			mUser.onUserLogIn += (User aUser) => { SaveUserToPrefs(); };
-			mUser.onUserUpdated += (User aUser) => { SaveUserToPrefs(); };
-			mUser.onUserLogOut += (User aUser) => { SaveUserToPrefs(); };
+			mUser.onUserLogIn += OnUserChanged;
+			mUser.onUserUpdated += OnUserChanged;
+			mUser.onUserLogOut += OnUserChanged;
 			CreateServices();
+		}
+
+		// The user is kept in the preferences, and the toolbar follows its avatar and count.
+		protected virtual void OnUserChanged(User aUser)
+		{
+			SaveUserToPrefs();
+			hud.OnNotificationsChanged(aUser);
 		}
 
 		// Called by the hud once its layout, menu and launch link are in place.

@@ -35,11 +35,11 @@ namespace CydeRio.Core
             "<p>If you have push notifications enabled, you will be notified of any responses.\n\nA post can sometimes take up to 1 minute to appear in the list.</p>";
 
         //sort_buttons
-        public static string SORT_DESC_CHARLYNE_CARES = "";
+        public static string SORT_DESC_GALREVO_CARES = "";
         public static string SORT_DESC_STANDING_FIRM_MEN = "";
-        public static string SORT_DESC_CHARLYNE_CARES_KIDS = "";
+        public static string SORT_DESC_GALREVO_CARES_KIDS = "";
         public static string SORT_DESC_HIDING_GODS_WORD = "";
-        public static string SORT_DESC_CHARLYNE_LE_IMPORTA = "";
+        public static string SORT_DESC_GALREVO_LE_IMPORTA = "";
 
         //settings page
         public static string TERMS_AND_CONDITIONS_URL = "https://www.harborfamily.example/legal/";

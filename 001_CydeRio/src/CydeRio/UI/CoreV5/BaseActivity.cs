@@ -23,6 +23,12 @@ namespace CydeRio.UI.CoreV5
 		protected WebView pw;
 		protected SwipeRefreshLayout mRefreshLayout;
 
+		// Back is the hud's (popups, menu).
+		public override void OnBackPressed()
+		{
+			Parent.OnBackPressed();
+		}
+
 		public void SetUpWebview(WebView aWebView, string aHtml, string aBaseUrl)
 		{
 			tx = aWebView;

@@ -17,6 +17,12 @@ namespace CydeRio.UI.CoreV5
 		protected List<int> mScreens;
 		protected int mPosition;
 
+		// Back is the hud's (popups, menu).
+		public override void OnBackPressed()
+		{
+			Parent.OnBackPressed();
+		}
+
 		public void SetHelpScreens(List<int> aScreens)
 		{
 			mScreens = aScreens;

@@ -17,6 +17,12 @@ namespace CydeRio.UI.CoreV5
 			mTextViewMessage = FindViewById<TextView>(Resource.Id.tv_message);
 		}
 
+		// Back is the hud's (popups, menu).
+		public override void OnBackPressed()
+		{
+			Parent.OnBackPressed();
+		}
+
 		public void SetFont(Typeface aTypeface)
 		{
 			mTextViewMessage.Typeface = aTypeface;

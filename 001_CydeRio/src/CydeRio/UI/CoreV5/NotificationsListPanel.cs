@@ -13,6 +13,12 @@ namespace CydeRio.UI.CoreV5
 	{
 		protected BaseCell mBaseCell;
 
+		// Back is the hud's (popups, menu).
+		public override void OnBackPressed()
+		{
+			Parent.OnBackPressed();
+		}
+
 		public void SetOptions(BaseCell aBaseCell)
 		{
 			mBaseCell = aBaseCell;
