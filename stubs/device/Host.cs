@@ -33,6 +33,7 @@ namespace DeviceHost
 			var parts = line.Trim ().Split (' ', 2);
 			var arg = parts.Length > 1 ? parts [1].Trim () : "";
 			bool done = true;
+			try {
 			switch (parts [0]) {
 			case "open": D.Open (arg); break;
 			case "tap": done = D.Tap (arg); break;
@@ -41,6 +42,8 @@ namespace DeviceHost
 				D.Type (nameText [0], nameText.Length > 1 ? nameText [1] : "");
 				break;
 			case "page": done = D.Page (arg); break;
+			case "pull": done = D.Pull (arg); break;
+			case "launch": D.Launch (); break;
 			case "dialog": done = D.PickDialog (arg); break;
 			case "back": D.Back (); break;
 			case "camera": D.NextCameraFile = arg; break;
@@ -54,6 +57,9 @@ namespace DeviceHost
 			case "push": SolnetraSdk.PushManager.Deliver (arg); break;
 			case "screen": case "": break;
 			default: return "unknown command: " + parts [0];
+			}
+			} catch (Exception e) when (e is ArgumentException || e is FormatException) {
+				return e.Message;
 			}
 			D.Pump ();
 			return (done ? "" : "(nothing to " + parts [0] + ": " + arg + ")\n") + D.Screen ();

@@ -193,10 +193,11 @@ namespace BrateLin
 			HidePanel(aView, null);
 		}
 
-		// aView is the popup or any view inside it.
+		// aView is the popup or any view inside it. It leaves after its slide, as on a device, so a popup that hides
+		// itself and then hands Back to this activity is still seen here and the app stays open.
 		public void HidePanel(View aView, Animation aAnimation)
 		{
-			RunOnUiThread(() => {
+			mPopupContainer.Post(() => {
 				View lPanel = aView;
 				while (lPanel != null && lPanel.Parent != mPopupContainer)
 				{

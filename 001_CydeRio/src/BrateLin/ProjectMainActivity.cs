@@ -189,10 +189,10 @@ namespace BrateLin {
                 if (isNumeric) {
                         aFinalUrl = "/2/" + id;
                 } else {
-                    // Slug lookup is asynchronous, so the synchronous code at the end still runs
-                    // first with the value held at this point, "/12/Home". The callback then
-                    // navigates a second time if the app is ready. If the app is not ready, only
-                    // "/12/Home" is saved for later and the resolved post is lost.
+                    // Slug lookup is asynchronous, so the synchronous code at the end runs first
+                    // with the placeholder "WAITING", which the router ignores (a home page loading
+                    // meanwhile would land over the post). The callback navigates if the app is ready.
+                    aFinalUrl = "WAITING";
                     CydeRio_Services.INSTANCE.GetContentBySlug(postid, "Content", (Content aContent) => {
                         if (aContent != null) {
                             aFinalUrl = "/2/" + aContent.Id;
@@ -204,9 +204,9 @@ namespace BrateLin {
                             CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
                         }
                     }, (string aError) => {
-                        // On error only the captured variable is changed. The method has usually
-                        // returned by then, so this assignment navigates nowhere.
+                        // A slug that does not exist answers with an error: the devotions list opens.
                         aFinalUrl = "/12/Devotions";
+                        CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
                     });
                 }
             } else if (strData.Contains("/resources")) {
@@ -270,12 +270,11 @@ namespace BrateLin {
             } else if (strData.Contains("/media")) {
                 if (strData.Contains("/media/audio")) {
                     aFinalUrl = "/12/Media/audio";
-                    // The offset 13 is the length of "/media/audio/". For
+                    // The offset 12 is the length of "/media/audio". For
                     // ".../media/audio/sermons" the route becomes
-                    // "/12/Media/audio?pre_sort_tag=sermons". A link ending in "/media/audio" with
-                    // no trailing slash has LastIndexOf return -1, so the substring starts at 12
-                    // and the tag becomes a fragment of the URL.
-                    string sort_tag = strData.Substring(strData.LastIndexOf("/media/audio/") + 13);
+                    // "/12/Media/audio?pre_sort_tag=sermons"; a link ending in "/media/audio", with
+                    // or without a trailing slash, gets an empty tag.
+                    string sort_tag = strData.Substring(strData.LastIndexOf("/media/audio") + 12).TrimStart('/');
                     aFinalUrl = aFinalUrl + "?pre_sort_tag=" + sort_tag;
                 } else if (strData.Contains("/media/session/")) {
                     // The offset 15 is the length of "/media/session/". Session links are tested
@@ -314,13 +313,14 @@ namespace BrateLin {
                             }
                         }, (string aError) => {
                             aFinalUrl = "/12/Media";
+                            CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
                         });
                     }
                 } else if (strData.Contains("/media/video")) {
                     aFinalUrl = "/12/Media/video";
-                    // The offset 13 is the length of "/media/video/". The same missing-slash
-                    // caveat applies as in the audio branch.
-                    string sort_tag = strData.Substring(strData.LastIndexOf("/media/video/") + 13);
+                    // The offset 12 is the length of "/media/video"; the tag is read as in the
+                    // audio branch.
+                    string sort_tag = strData.Substring(strData.LastIndexOf("/media/video") + 12).TrimStart('/');
                     aFinalUrl = aFinalUrl + "?pre_sort_tag=" + sort_tag;
                 } else {
                     aFinalUrl = "/12/Media";
@@ -702,6 +702,8 @@ namespace BrateLin {
             audioPlayerContainer.RemoveAllViews();
             audioPlayerContainer.AddView(cView);
 
+            // The bar being replaced stops its poll; otherwise every replaced bar keeps a timer running.
+            audioPlayerCell?.StopContent();
             audioPlayerCell = new AudioPlayerCell(cView, binder, this);
 
             // Requires the service connection to have set binder. This method dereferences it

@@ -144,10 +144,11 @@ namespace Android.Host
 
 		internal static void Touch () { lock (gate) lastActive = Environment.TickCount64; }
 
+		// Work queued to the thread pool counts too: a request handed to Task.Run is not yet in flight while the pool is busy.
 		public static bool Idle {
 			get {
 				lock (gate)
-					return !busy && HttpInFlight == 0 && !queue.Any (q => q.Due <= Uptime + 3000) && Environment.TickCount64 - lastActive > 150;
+					return !busy && HttpInFlight == 0 && ThreadPool.PendingWorkItemCount == 0 && !queue.Any (q => q.Due <= Uptime + 3000) && Environment.TickCount64 - lastActive > 150;
 			}
 		}
 

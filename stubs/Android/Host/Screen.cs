@@ -23,12 +23,12 @@ namespace Android.Host
 		static IEnumerable<View> Shown (View v) =>
 			v == null || v.Visibility != ViewStates.Visible ? Enumerable.Empty<View> () : new [] { v }.Concat (v.Children.SelectMany (Shown));
 
-		// A shown view by id name (Resource.Id), tag, or else type name; the last one drawn when several match.
+		// A shown view by id name (Resource.Id), tag, type name, or else its text; the last one drawn when several match.
 		public static View Find (string name)
 		{
 			var shown = Visible ();
 			return shown.LastOrDefault (v => v.Id != 0 && NameOf (Ids, v.Id) == name) ?? shown.LastOrDefault (v => v.Tag?.ToString () == name)
-				?? shown.LastOrDefault (v => v.GetType ().Name.Equals (name, StringComparison.OrdinalIgnoreCase));
+				?? shown.LastOrDefault (v => v.GetType ().Name.Equals (name, StringComparison.OrdinalIgnoreCase)) ?? shown.LastOrDefault (v => (v as TextView)?.Text == name);
 		}
 
 		// A touch: to the view's touch listener if it has one, else a click on it or the nearest clickable parent.
@@ -56,6 +56,9 @@ namespace Android.Host
 			web?.Navigate (url);
 			return web != null;
 		});
+
+		// A pull down on a refreshable view (SwipeRefreshLayout): its spinner shows and its listener is told.
+		public static bool Pull (string name) => Run (() => (Find (name) as Android.Support.V4.Widget.SwipeRefreshLayout)?.Pull () ?? false);
 
 		public static bool PickDialog (string label) => Run (() => Dialogs.LastOrDefault ()?.Pick (label) ?? false);
 

@@ -79,5 +79,6 @@ namespace Android.Support.V4.Widget
 		public SwipeRefreshLayout (Context context, IAttributeSet attrs) : base (context) { }
 		public bool Refreshing { get; set; }
 		public event System.EventHandler Refresh;
+		internal bool Pull () { Refreshing = true; Refresh?.Invoke (this, System.EventArgs.Empty); return Refresh != null; }
 	}
 }

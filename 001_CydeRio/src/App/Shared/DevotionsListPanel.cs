@@ -21,15 +21,16 @@ namespace App.Shared{
 			base.LoadCustom (aOpt1, aOpt2, aParams); //really important!
 		    CydeRio_App.INSTANCE.hud.SetSection("Devotions");
             // Maps each series key to its index in aSortDescriptions; an unknown or null key
-            // leaves -1, meaning no preselected series.
+            // leaves -1, meaning no preselected series (the hud reuses this panel, so it is reset).
+            mPreSortTagId = -1;
             switch (aOpt2) {
-                case "galrevo_cares":
+                case "nora_cares":
                     mPreSortTagId = 0;
                     break;
                 case "standing_firm_mens_devotional":
                     mPreSortTagId = 1;
                     break;
-                case "galrevo_cares_for_kids":
+                case "nora_cares_for_kids":
                     mPreSortTagId = 2;
                     break;
                 case "hiding_gods_word":

@@ -136,6 +136,9 @@ namespace CydeRio.Core
 
         protected virtual void OnViewSettings(object sender, EventArgs e)
         {
+            ViewActivityHolder tVAH = AndroidTools.GetActivityFromString("AlarmPanelActivity", typeof(BrateLin.Activities.AlarmPanelActivity));
+            ((BrateLin.Activities.AlarmPanelActivity)tVAH.Activity).SetContentIterator(mContentIterator);
+            ProjectMainActivity.PINSTANCE.ShowMessage(tVAH.View, ProjectMainActivity.PINSTANCE.slideUp);
         }
 
         public virtual void SetContentIterator(ContentIterator aContent)

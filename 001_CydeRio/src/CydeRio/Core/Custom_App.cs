@@ -233,6 +233,7 @@ namespace CydeRio.Core
 		{
 			if (mUser.IsLoggedIn())
 			{
+				Custom_Services.DINSTANCE.SyncUserLastLoginDate();
 				mUser.ReloadUser();
 			}
 		}

@@ -62,12 +62,12 @@ namespace CydeRio.Core
         public static string PERSONALIZED_SCRIPTURE_CONTENT = "76";
         public static string EVENTS_URL = "";
         public static string STORE_URL = "";
-        public static string EDIT_ACCOUNT_HEADER_ID = "";
+        public static string EDIT_ACCOUNT_HEADER_ID = "143";
         public static string TERMS_CONDITIONS_URL = "";
         public static string CONTACT_US_BASE = "73";
         public static string CONTACT_US_FORM = "141";
-        public static string ACCOUNT_CREATE_HEADER_ID = "";
-        public static string MY_FAVORITES_HEADER_ID = "";
+        public static string ACCOUNT_CREATE_HEADER_ID = "142";
+        public static string MY_FAVORITES_HEADER_ID = "144";
 
         public static string BUTTON_ADDREPLY = "Add Reply";
 

@@ -31,6 +31,8 @@ namespace CydeRio.UI.CoreV5
         public override void SetContentView(int layoutResID)
         {
             base.SetContentView(layoutResID);
+            // The hud reuses this panel, and a new layout needs its page built again.
+            mSetupDone = false;
 
             // mSetupDone is checked and set only on the UI thread, so whichever of this call and
             // the content callback runs first builds the page and the other skips.
