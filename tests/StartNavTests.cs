@@ -119,7 +119,6 @@ namespace Tests
 		}
 
 		// Every branch of ProjectMainActivity.CheckWasLaunchedFromUrl; slugs are looked up on the server.
-		// Links the manifest's filters don't cover (/sharewall, /freecd) reach it only under a filtered path.
 		[Theory]
 		[InlineData ("devotions", "/12/Devotions", false)]
 		[InlineData ("devotions/standing_firm_mens_devotional", "/12/Devotions/standing_firm_mens_devotional", false)]
@@ -144,8 +143,8 @@ namespace Tests
 		[InlineData ("contact", "/2/141", false)]
 		[InlineData ("submit/testimony", "/2/75", true)]
 		[InlineData ("submit/devotion", "/2/74", false)]
-		[InlineData ("devotion?from=/sharewall/41", "/12/Community", false)]
-		[InlineData ("devotion?from=/freecd", "/2/1", false)]
+		[InlineData ("sharewall/41", "/12/Community", false)]
+		[InlineData ("freecd", "/2/1", true)]
 		[InlineData ("devotional", "/2/100", true)]
 		public void Links_EachBranchOpensItsPage (string path, string shown, bool coldStart)
 		{

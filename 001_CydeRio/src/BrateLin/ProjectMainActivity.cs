@@ -82,6 +82,18 @@ namespace BrateLin {
         DataScheme = "https",
         DataHost = "www.ministry.example",
         DataPathPrefix = "/submit/devotion")]
+    [IntentFilter(new[] { Intent.ActionView },
+        AutoVerify = true,
+        Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable },
+        DataScheme = "https",
+        DataHost = "www.ministry.example",
+        DataPathPrefix = "/sharewall")]
+    [IntentFilter(new[] { Intent.ActionView },
+        AutoVerify = true,
+        Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable },
+        DataScheme = "https",
+        DataHost = "www.ministry.example",
+        DataPathPrefix = "/freecd")]
     public class ProjectMainActivity : MainActivity {
 
         public const string CUSTOMURL_BADGES = "Badges";
