@@ -96,7 +96,7 @@ namespace Tests
 
 			Assert.True (Wait (() => Find<TextView> ("tvToolbar").Text == "Home" && !PageShown ("var backgroundContent")));
 			Assert.Equal ("Cara", Me.Firstname);
-			Assert.Equal ("cara@example.org", (string) CydeRio_App.INSTANCE.GetPrefData ("user_object") ["user_email"]);
+			Assert.Equal ("cara@example.org", (string) CydeRio_App.GetPrefData ("user_object") ["user_email"]);
 		}
 
 		[Theory]
@@ -207,7 +207,7 @@ namespace Tests
 			Restart ();
 
 			Assert.True (Wait (() => !Me.IsLoggedIn ()));
-			Assert.False (new User (CydeRio_App.INSTANCE.GetPrefData ("user_object")).IsLoggedIn ());
+			Assert.False (new User (CydeRio_App.GetPrefData ("user_object")).IsLoggedIn ());
 			Menu ("linearLayoutMenuLogin");
 			Assert.NotNull (Find<EditText> ("UserID"));
 		}
@@ -325,7 +325,7 @@ namespace Tests
 			Assert.True (Wait (() => Server.Devices.Any (d => d.User == 1)));
 			OpenMenu ();
 			Assert.Equal ("Annie Reyes", Find<TextView> ("textViewUsername").Text);
-			Assert.Equal ("Annie", (string) CydeRio_App.INSTANCE.GetPrefData ("user_object") ["user_firstname"]);
+			Assert.Equal ("Annie", (string) CydeRio_App.GetPrefData ("user_object") ["user_firstname"]);
 			PageSends ("hide_panel");
 			Assert.False (PageShown ("\"content_id\": 143,"));
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Android.Preferences;
 using BrateLin;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -20,20 +19,14 @@ namespace CydeRio.Core
 			mUser = aUser;
 		}
 
-		protected JObject LoadUserData()
-		{
-			string lData = PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetString("user_data", "NONE");
-			return lData == "NONE" ? new JObject() : JObject.Parse(lData);
-		}
-
 		public List<AlarmEntry> LoadAlarms()
 		{
 			List<AlarmEntry> lAlarms = new List<AlarmEntry>();
-			JObject lUserData = LoadUserData();
+			JToken lStored = CydeRio_App.GetPrefData("alarms");
 
-			if (lUserData["alarms"] != null)
+			if (lStored != null)
 			{
-				foreach (JToken lItem in lUserData["alarms"])
+				foreach (JToken lItem in lStored)
 				{
 					lAlarms.Add(new AlarmEntry(lItem));
 				}
@@ -43,10 +36,7 @@ namespace CydeRio.Core
 
 		public void SaveAlarms(List<AlarmEntry> aAlarms)
 		{
-			JObject lUserData = LoadUserData();
-			lUserData["alarms"] = new JArray(aAlarms.Select((AlarmEntry aAlarm) => aAlarm.ToJson()));
-
-			PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutString("user_data", lUserData.ToString(Formatting.None)).Commit();
+			CydeRio_App.SetPrefData("alarms", new JArray(aAlarms.Select((AlarmEntry aAlarm) => aAlarm.ToJson())));
 		}
 
 		// Sets the alarm to broadcast its JSON to AlarmReceiver at its AlarmDate; aCancelPrevious

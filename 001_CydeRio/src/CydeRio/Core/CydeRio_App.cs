@@ -103,8 +103,9 @@ namespace CydeRio.Core
 			mUser.LogOut();
 		}
 
-		// The preferences keep one JSON object under "user_data" (the user, the alarms, the help flag).
-		public JToken GetPrefData(string aKey)
+		// The preferences keep one JSON object under "user_data" (the user, the alarms, the help flag);
+		// AlarmHelper reads and writes its alarms here too, also when no app is running.
+		public static JToken GetPrefData(string aKey)
 		{
 			string lData = PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetString("user_data", "NONE");
 			if (lData == "NONE")
@@ -114,7 +115,7 @@ namespace CydeRio.Core
 			return JToken.Parse(lData)[aKey];
 		}
 
-		public void SetPrefData(string aKey, JToken aValue)
+		public static void SetPrefData(string aKey, JToken aValue)
 		{
 			ISharedPreferences lPrefs = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
 			string lData = lPrefs.GetString("user_data", "NONE");
