@@ -30,13 +30,6 @@ namespace Tests
 		// The loading panel's message, caught before its delayed hide.
 		bool Says (string message) => Wait (() => Find<TextView> ("tv_message")?.Text == message);
 
-		// Starts the app and waits for its start page.
-		void Start ()
-		{
-			Launch ();
-			Assert.True (Wait (() => PageShown ("\"content_id\": 100,")));
-		}
-
 		// Logs in from the side menu's login panel and waits until the app has taken the user.
 		void SignIn (string email = "anna@example.org", string password = "grace123")
 		{
@@ -61,13 +54,13 @@ namespace Tests
 		void Restart ()
 		{
 			Device.Boot (Device.App, Device.DataDir);
-			Start ();
+			LaunchHome ();
 		}
 
 		[Fact]
 		public void LoginPageLogsInAndRunsTheWaitingAction ()
 		{
-			Start ();
+			LaunchHome ();
 			Menu ("linearLayoutMenuFavorites");
 			Assert.True (PageShown ("var backgroundContent"));
 
@@ -84,7 +77,7 @@ namespace Tests
 		[Fact]
 		public void LoginPageCreatesAnAccount ()
 		{
-			Start ();
+			LaunchHome ();
 			Run ("tap 20");
 			Run ("tap notificationsButton");
 			PageSends ("close_modal");
@@ -105,7 +98,7 @@ namespace Tests
 		[InlineData ("more_info", "http://app.com")]
 		public void LoginPageLinksOpenTheBrowser (string action, string url)
 		{
-			Start ();
+			LaunchHome ();
 			Run ("tap notificationsButton");
 			PageSends (action);
 			Assert.Equal (url, Device.ExternalIntents.Last ().Data.ToString ());
@@ -116,7 +109,7 @@ namespace Tests
 		[Fact]
 		public void LoginRouteOpens ()
 		{
-			Start ();
+			LaunchHome ();
 			Run ("page cyderio://navigate_to_url?url=/12/Login");
 			Assert.True (PageShown ("var backgroundContent"));
 			Assert.Empty (Device.Errors);
@@ -125,7 +118,7 @@ namespace Tests
 		[Fact]
 		public void NativeLoginRefusesAWrongPasswordAndRemembersTheEmail ()
 		{
-			Start ();
+			LaunchHome ();
 			Menu ("linearLayoutMenuLogin");
 			Run ("type UserID anna@example.org");
 			Run ("type Password nope");
@@ -150,7 +143,7 @@ namespace Tests
 		[Fact]
 		public void NativeLoginRegisterOpensTheLoginPage ()
 		{
-			Start ();
+			LaunchHome ();
 			Menu ("linearLayoutMenuLogin");
 			Run ("tap tv_register");
 			Assert.Null (Find<EditText> ("UserID"));
@@ -162,7 +155,7 @@ namespace Tests
 		[InlineData ("nobody@example.org", "No account uses that e-mail", true)]
 		public void ForgotPassword (string email, string message, bool stays)
 		{
-			Start ();
+			LaunchHome ();
 			Menu ("linearLayoutMenuLogin");
 			Run ("type UserID " + email);
 			Run ("tap tv_forgot_password");
@@ -183,7 +176,7 @@ namespace Tests
 		[Fact]
 		public void SessionStartAuthenticatesTheStoredUser ()
 		{
-			Start ();
+			LaunchHome ();
 			SignIn ();
 			Server.Devices.Clear ();
 			Anna.LastLogin = "2020-01-01 00:00:00";
@@ -200,7 +193,7 @@ namespace Tests
 		[Fact]
 		public void SessionStartLogsOutWhenAuthenticationFails ()
 		{
-			Start ();
+			LaunchHome ();
 			SignIn ();
 			Anna.Token = "expired";
 
@@ -218,7 +211,7 @@ namespace Tests
 		[InlineData ("closeButton", false)]
 		public void PromotionalPopup (string button, bool opensContent)
 		{
-			Start ();
+			LaunchHome ();
 			var prompt = Server.Contents.First (c => c.Id == 1).Description;
 			Assert.True (Wait (() => Find<WebView> ("webview")?.Loads.Any (l => l.Data.Contains (prompt)) == true));
 
@@ -234,7 +227,7 @@ namespace Tests
 		[InlineData ("anna@example.org", "grace123", false)]
 		public void PopupAfterLogin (string email, string password, bool shown)
 		{
-			Start ();
+			LaunchHome ();
 			Run ("tap closeButton");
 			SignIn (email, password);
 			Assert.True (Me.IsLoggedIn ());
@@ -247,7 +240,7 @@ namespace Tests
 
 		void OpenNativeAccount ()
 		{
-			Start ();
+			LaunchHome ();
 			SignIn ();
 			Device.Run (() => MainActivity.INSTANCE.ShowAccount ());
 			Device.Pump ();
@@ -314,7 +307,7 @@ namespace Tests
 		[Fact]
 		public void HtmlAccountPageSavesTheUpdatedUser ()
 		{
-			Start ();
+			LaunchHome ();
 			SignIn ();
 			Server.Devices.Clear ();
 			Menu ("linearLayoutEditAccount");
@@ -333,7 +326,7 @@ namespace Tests
 		// An author's profile (CydeRio_App.ViewUser, as a comment's author is tapped).
 		void ViewBen ()
 		{
-			Start ();
+			LaunchHome ();
 			SignIn ();
 			var author = new User (Api ("api_content_get.php", "content_id", "41") ["content"] ["content_author"]);
 			Device.Run (() => CydeRio_App.INSTANCE.ViewUser (author, CydeRio_Defaults.NOTIFICATION_TYPE.NOTIFCATION_ID_CONTENT, "/2/41"));

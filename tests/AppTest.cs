@@ -1,9 +1,11 @@
 // Shared setup of the app's job tests: the device host (server stand-in + device stand-in + app) driven as a user.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using Android.Host;
 using Android.Views;
+using Android.Webkit;
 using DeviceHost;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -22,6 +24,13 @@ namespace Tests
 		{
 			Host.Launch (link);
 			Device.Pump ();
+		}
+
+		// Starts the app and waits for its home page (the home content, 100), as a user would before going on.
+		protected void LaunchHome ()
+		{
+			Launch ();
+			Assert.True (Wait (() => Find<WebView> ("999")?.Loads.Any (l => l.Data.Contains ("\"content_id\": 100,")) == true));
 		}
 
 		protected string Run (string command) => Host.Run (command);

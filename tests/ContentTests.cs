@@ -23,12 +23,6 @@ namespace Tests
 		// The app's own page script or style, as the page builder reads it.
 		static string Asset (string name) => File.ReadAllText (Path.Combine (Path.GetDirectoryName (typeof (ProjectMainActivity).Assembly.Location), "Assets", "HTML", name));
 
-		void Home ()
-		{
-			Launch ();
-			Assert.True (Wait (() => Web?.Loads.Any (l => l.Data.Contains ("\"content_id\": 100,")) == true));
-		}
-
 		void Go (string route, Func<bool> until = null)
 		{
 			Run ("page cyderio://navigate_to_url?url=" + Uri.EscapeDataString (route));
@@ -61,7 +55,7 @@ namespace Tests
 		[InlineData ("/3/Devotions", "Devotions", "@drawable/nav_devotions_on", "ContentListPanel.js", "var mBuckets = [\"Devotions\"]; var mTags = [];")]
 		public void ListsBuildTheirPageAndRefreshOnPullAndPush (string route, string title, string tab, string script, string variables)
 		{
-			Home ();
+			LaunchHome ();
 			LogIn ();
 			Assert.True (Wait (() => CydeRio_App.INSTANCE.currentUser.IsLoggedIn ()));
 			Go (route);
@@ -83,7 +77,7 @@ namespace Tests
 		[Fact]
 		public void TheContentListsSortOptionIsPickedFromThePage ()
 		{
-			Home ();
+			LaunchHome ();
 			Go ("/3/Content");
 			Assert.True (Wait (() => Web.Scripts.Contains ("setSortTypes([{\"name\":\"All\",\"index\":0}]);")));
 			Assert.Equal ("Content", Title);
@@ -100,7 +94,7 @@ namespace Tests
 		[Fact]
 		public void AContentPageShowsItsContentAndActsOnItsPage ()
 		{
-			Home ();
+			LaunchHome ();
 			Go ("/2/30", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 30,") == true);
 			Assert.Equal ("Media", Title);
 			Assert.Equal ("@drawable/nav_media_on", LitTab ());
@@ -132,7 +126,7 @@ namespace Tests
 		[InlineData ("submit_guest_devotion", "", "/2/10", null)]
 		public void ContactLinksOpenTheBrowserOrARoute (string action, string data, string route, string browser)
 		{
-			Home ();
+			LaunchHome ();
 			Go ("/2/10");
 			Run ("page cyderio://button_action?action=" + action + "&data=" + Uri.EscapeDataString (data));
 			Assert.True (Wait (() => Url == route));
@@ -143,7 +137,7 @@ namespace Tests
 		[Fact]
 		public void TheOwnerEditsAndDeletesAPostFromItsPage ()
 		{
-			Home ();
+			LaunchHome ();
 			LogIn ();
 			Go ("/2/40", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 40,") == true);
 			Assert.Equal ("Prayer Wall", Title);
@@ -167,7 +161,7 @@ namespace Tests
 		[Fact]
 		public void DeletingSomeoneElsesPostShowsTheServersAnswerAndStays ()
 		{
-			Home ();
+			LaunchHome ();
 			LogIn ();
 			Go ("/2/41", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 41,") == true);
 			Run ("page cyderio://content_owner_prompt?contentId=41");
@@ -180,7 +174,7 @@ namespace Tests
 		[Fact]
 		public void ThePrayerWallLogsInAndPostsThroughItsForm ()
 		{
-			Home ();
+			LaunchHome ();
 			Run ("tap 50");
 			Assert.True (Wait (() => Title == "Prayer Wall"));
 			Run ("page cyderio://login");
@@ -206,7 +200,7 @@ namespace Tests
 		[InlineData (false)]
 		public void SharingRecordsTheShareAndSendsTheText (bool loggedIn)
 		{
-			Home ();
+			LaunchHome ();
 			if (loggedIn)
 				LogIn ();
 			Go ("/2/10");
@@ -224,7 +218,7 @@ namespace Tests
 		[Fact]
 		public void SearchOpensFromTheMenuAndReopensOnReturn ()
 		{
-			Home ();
+			LaunchHome ();
 			Run ("tap menuButton");
 			Run ("tap linearLayoutMenuSearch");
 			Assert.True (Wait (() => Title == "Search"));
@@ -241,7 +235,7 @@ namespace Tests
 		[Fact]
 		public void NotificationsAskForALoginThenOpenTheList ()
 		{
-			Home ();
+			LaunchHome ();
 			Run ("tap notificationsButton");
 			PageLogIn ();
 			Assert.True (Wait (() => Url == "/12/CustomMyNotifications" && Title == "My Notifications"));
@@ -262,7 +256,7 @@ namespace Tests
 		[Fact]
 		public void TheToolbarFollowsTheUsersCountAndIcon ()
 		{
-			Home ();
+			LaunchHome ();
 			var badge = MainActivity.INSTANCE.FindViewById<ImageView> (Resource.Id.tvNotificationsCount);
 			var avatar = MainActivity.INSTANCE.FindViewById<ImageView> (Resource.Id.customviewuser_image);
 			Assert.NotEqual (ViewStates.Visible, badge.Visibility);

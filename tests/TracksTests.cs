@@ -28,13 +28,6 @@ namespace Tests
 		// The track panel's views by tag (the bottom bar uses the same tags).
 		T Panel<T> (int aTag) where T : View => Find<View> ("pageContainer")?.FindViewWithTag (aTag.ToString ()) as T;
 
-		// Starts the app and waits for the home page, as a user would before leaving it.
-		void LaunchHome ()
-		{
-			Launch ();
-			Assert.True (Wait (() => Find<WebView> ("999")?.Loads.Any (l => l.Data.Contains ("\"content_id\": 100,")) == true));
-		}
-
 		void OpenTrack ()
 		{
 			LaunchHome ();
