@@ -221,7 +221,8 @@ namespace Tests
 			Assert.Equal (opensContent, opensContent ? Wait (() => PageShown ("\"content_id\": 1,")) : PageShown ("\"content_id\": 1,"));
 		}
 
-		// Logging in shows the popup to users whose data says show_popup (ben), not to others.
+		// Logging in, and the next start with the stored user, show the popup (once) to users whose data says
+		// show_popup (ben), not to others.
 		[Theory]
 		[InlineData ("ben@example.org", "faith456", true)]
 		[InlineData ("anna@example.org", "grace123", false)]
@@ -232,6 +233,13 @@ namespace Tests
 			SignIn (email, password);
 			Assert.True (Me.IsLoggedIn ());
 			Assert.Equal (shown, Find<Button> ("infoButton") != null);
+
+			lock (CydeRio_Tracker.RECORDED)
+				CydeRio_Tracker.RECORDED.Clear ();
+			Restart ();
+			Assert.True (Wait (() => Me.IsLoggedIn () && Server.Devices.Any (d => d.User == Me.Id)));
+			Device.Pump ();
+			Assert.Equal (shown ? 1 : 0, CydeRio_Tracker.RECORDED.Count (e => e == "event Popup/Shown/Shown"));
 		}
 
 		// The account panel's views by tag (its buttons share tags with the bottom bar).

@@ -110,9 +110,14 @@ namespace Tests
 			PageLogIn ();
 			Assert.True (Wait (() => Web.Scripts.Any (s => s.StartsWith ("setAppUser({\"user_id\":1,") && s.EndsWith ("reembed();"))));
 
+			Run ("tap menuButton");
+			Run ("tap linearLayoutMenuLogout");
 			Go ("/2/10?thread_parent=1", () => Web?.Scripts.Contains ("setThreadParent(1);") == true);
 			Assert.Contains (Asset ("Conversation.js"), Html);
 			Assert.Equal ("", LitTab ());
+			Run ("page cyderio://login");
+			PageLogIn ();
+			Assert.True (Wait (() => Web.Scripts.Any (s => s.StartsWith ("setAppUser({\"user_id\":1,") && s.EndsWith ("reembed();"))));
 
 			Go ("/2/42", () => Url == "/12/Community" && Title == "Prayer Wall");
 			Assert.Contains (Asset ("CommunityListPanel.js"), Html);

@@ -234,9 +234,9 @@ namespace Tests
 		[InlineData ("imageButtonAbout", "/2/9", null)]
 		[InlineData ("textViewLearnMore", null, "http://www.vendor-apps.example/")]
 		[InlineData ("textViewAbout", null, "http://www.vendor-apps.example/")]
-		[InlineData ("linearLayoutMenuDonate", null, "")]
-		[InlineData ("linearLayoutMenuStore", null, "")]
-		[InlineData ("linearLayoutMenuEvents", null, "")]
+		[InlineData ("linearLayoutMenuDonate", null, "https://www.ministry.example/donate")]
+		[InlineData ("linearLayoutMenuStore", null, "https://www.ministry.example/store")]
+		[InlineData ("linearLayoutMenuEvents", null, "https://www.ministry.example/events")]
 		public void SideMenu_RowsOpenTheirDestination (string row, string route, string web)
 		{
 			Start ();

@@ -184,18 +184,30 @@ namespace Tests
 			Assert.Equal (aRepeats ? new [] { lAt.AddDays (1) } : new DateTime [0], Device.Alarms.Select (a => Local (a.At)));
 		}
 
+		// A daily reminder whose stored time has passed (the settings panel's default has no url) is set at its next
+		// time of day, and its View then does nothing.
 		[Fact]
 		public void RemindersAreScheduledAgainAfterBootAndAPastOneOffIsTurnedOff ()
 		{
 			Launch ();
-			var lDaily = Entry (Device.Now.Date.AddDays (1).AddHours (7), true);
+			var lNext = Device.Now.AddHours (2);
+			lNext = lNext.AddTicks (-(lNext.Ticks % TimeSpan.TicksPerMinute));
+			var lDaily = Entry (lNext.AddDays (-2), true);
+			lDaily.Url = null;
 			var lPast = Entry (Device.Now.AddHours (-1), false);
 			StoreAndSchedule (lDaily, lPast);
 			Device.Alarms.Clear ();
 
 			Run ("broadcast android.intent.action.BOOT_COMPLETED");
 
-			Assert.Equal (lDaily.AlarmDate.TimeInMillis, Assert.Single (Device.Alarms).At);
+			Assert.Equal (lNext, Local (Assert.Single (Device.Alarms).At));
+			Run ("clock +1m");
+			Assert.Empty (Device.Dialogs);
+			Device.Advance (lNext - Device.Now);
+			Device.Pump ();
+			Run ("dialog View");
+			Assert.Empty (Device.Dialogs);
+			Assert.Empty (Device.Errors);
 		}
 
 		[Fact]

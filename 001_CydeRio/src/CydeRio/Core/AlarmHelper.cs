@@ -3,6 +3,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using BrateLin;
+using Java.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -39,10 +40,16 @@ namespace CydeRio.Core
 			CydeRio_App.SetPrefData("alarms", new JArray(aAlarms.Select((AlarmEntry aAlarm) => aAlarm.ToJson())));
 		}
 
-		// Sets the alarm to broadcast its JSON to AlarmReceiver at its AlarmDate; aCancelPrevious
-		// first removes what was scheduled under aRequestCode (so an alarm turned off stops).
+		// Sets the alarm to broadcast its JSON to AlarmReceiver at its AlarmDate (a repeating one whose
+		// time has passed, at its next time of day); aCancelPrevious first removes what was
+		// scheduled under aRequestCode (so an alarm turned off stops).
 		public void ScheduleAlarm(AlarmEntry aAlarm, Context aContext, int aRequestCode, bool aCancelPrevious)
 		{
+			if (!aAlarm.AreAllOff() && aAlarm.AlarmDate.TimeInMillis <= Calendar.GetInstance(new Locale("en")).TimeInMillis)
+			{
+				aAlarm.SetHourAndMinute(aAlarm.AlarmDate.Get(CalendarField.HourOfDay), aAlarm.AlarmDate.Get(CalendarField.Minute));
+			}
+
 			Intent lIntent = new Intent(aContext, typeof(AlarmReceiver));
 			lIntent.PutExtra("notification_json", aAlarm.ToJson().ToString(Formatting.None));
 			PendingIntent lPendingIntent = PendingIntent.GetBroadcast(aContext, aRequestCode, lIntent, PendingIntentFlags.UpdateCurrent);

@@ -134,6 +134,7 @@ namespace CydeRio.Core
 			Confg.APP_STYLESHEET = Confg.APP_API_ROOT + "stylesheet.php";
 			Confg.APP_TERMSOFSERVICE = "https://policy-site.example/privacy-policy";
 			Confg.APP_PRIVACYPOLICY = "https://policy-site.example/privacy-policy";
+			Confg.DONATION_LINK = "https://www.ministry.example/donate";
 
 			Confg.S3_IMAGEBUCKET_LOCATION = "http://s3-us-west-2.amazonaws.com/app-images/";
 			Confg.GA_ACCOUNT = "UA-00000000-0";

@@ -143,10 +143,10 @@ namespace CydeRio.Core
 		}
 
 		// Routes: /1 featured, /2/{id} content, /3/{bucket}[/{tag}] content list,
-		// /12/{name}[/{option}][?query] custom panel, /13/{iterator}[/{child}] track. Anything else is ignored.
+		// /12/{name}[/{option}][?query] custom panel, /13/{iterator}[/{child}] track. Anything else, or no url, is ignored.
 		public virtual void NavigateToUrl(string aUrl)
 		{
-			if (!aUrl.StartsWith("/"))
+			if (aUrl == null || !aUrl.StartsWith("/"))
 			{
 				return;
 			}

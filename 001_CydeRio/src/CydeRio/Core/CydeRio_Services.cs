@@ -42,10 +42,10 @@ namespace CydeRio.Core
 			});
 		}
 
-		protected void RequestUser(string aEndpoint, Dictionary<string, string> aParams, OnUser aOnComplete, OnError aOnError)
+		protected void RequestUser(string aEndpoint, Dictionary<string, string> aParams, OnUser aOnComplete, OnError aOnError, bool aFireLogin = true)
 		{
 			Request(aEndpoint, aParams, (JToken response) => {
-				mUser.Login(response["user"]);
+				mUser.Login(response["user"], aFireLogin);
 				aOnComplete(mUser);
 			}, aOnError);
 		}
@@ -72,11 +72,11 @@ namespace CydeRio.Core
 			RequestUser("api_user_login_facebook.php", parameters, aOnComplete, aOnError);
 		}
 
-		public virtual void Authenticate(int aUserId, string aToken, string aPasswordMD5, OnStatus aOnComplete, OnError aOnError)
+		public virtual void Authenticate(int aUserId, string aToken, string aPasswordMD5, OnStatus aOnComplete, OnError aOnError, bool aFireLogin = true)
 		{
 			Dictionary<string, string> parameters = new Dictionary<string, string> { { "user_id", aUserId.ToString() }, { "user_token", aToken }, { "password_md5", aPasswordMD5 } };
 			Request("api_user_authenticate.php", parameters, (JToken response) => {
-				mUser.Login(response["user"]);
+				mUser.Login(response["user"], aFireLogin);
 				aOnComplete((string)response["success"]);
 			}, aOnError);
 		}
@@ -116,13 +116,13 @@ namespace CydeRio.Core
 				}
 			}
 
-			RequestUser("api_user_update.php", parameters, aOnComplete, aOnError);
+			RequestUser("api_user_update.php", parameters, aOnComplete, aOnError, false);
 		}
 
 		public virtual void UploadUserIcon(byte[] aJpeg, OnUser aOnComplete, OnError aOnError)
 		{
 			Dictionary<string, string> parameters = new Dictionary<string, string> { { "icon", Convert.ToBase64String(aJpeg) } };
-			RequestUser("api_user_upload_icon.php", parameters, aOnComplete, aOnError);
+			RequestUser("api_user_upload_icon.php", parameters, aOnComplete, aOnError, false);
 		}
 
 		public virtual void MessageUser(int aUserId, string aMessage, OnStatus aOnComplete, OnError aOnError)

@@ -60,8 +60,8 @@ namespace CydeRio.Core
         public static string SUBMIT_GUEST_DEVOTION_CONTENT = "74";
         public static string SUBMIT_TESTIMONY_CONTENT = "75";
         public static string PERSONALIZED_SCRIPTURE_CONTENT = "76";
-        public static string EVENTS_URL = "";
-        public static string STORE_URL = "";
+        public static string EVENTS_URL = "https://www.ministry.example/events";
+        public static string STORE_URL = "https://www.ministry.example/store";
         public static string EDIT_ACCOUNT_HEADER_ID = "143";
         public static string TERMS_CONDITIONS_URL = "";
         public static string CONTACT_US_BASE = "73";

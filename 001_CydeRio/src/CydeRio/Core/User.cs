@@ -71,21 +71,19 @@ namespace CydeRio.Core
 			return Id > 0;
 		}
 
-		// A user that was logged out raises onUserLogIn (unless aFireLogin is false); one already
-		// logged in raises onUserUpdated.
+		// Raises onUserLogIn, or onUserUpdated when aFireLogin is false (a profile update).
 		public virtual void Login(JToken aData, bool aFireLogin = true)
 		{
-			bool lWasLoggedIn = IsLoggedIn();
 			Parse(aData);
 
-			if (lWasLoggedIn)
+			if (!aFireLogin)
 			{
 				if (onUserUpdated != null)
 				{
 					onUserUpdated(this);
 				}
 			}
-			else if (aFireLogin && onUserLogIn != null)
+			else if (onUserLogIn != null)
 			{
 				onUserLogIn(this);
 			}
@@ -106,7 +104,7 @@ namespace CydeRio.Core
 		// onUserUpdated.
 		public virtual void ReloadUser()
 		{
-			CydeRio_Services.INSTANCE.Authenticate(Id, Token, PasswordMD5, (string aSuccess) => { }, (string aReason) => { });
+			CydeRio_Services.INSTANCE.Authenticate(Id, Token, PasswordMD5, (string aSuccess) => { }, (string aReason) => { }, false);
 		}
 
 		public string GetDimensionValue(int aDimensionId)

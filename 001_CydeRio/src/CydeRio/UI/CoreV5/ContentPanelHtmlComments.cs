@@ -64,6 +64,13 @@ namespace CydeRio.UI.CoreV5
 			{
 				ButtonActionReceived(aParams["action"], aParams["id"], aParams);
 			}
+			else if (aMessage.Contains("://login") && !CydeRio_App.INSTANCE.currentUser.IsLoggedIn())
+			{
+				// After login the page gets the user and is re-embedded, as on the content page.
+				CydeRio_App.INSTANCE.RequireLogin(() => {
+					CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", tx);
+				});
+			}
 		}
 
 		public virtual void ButtonActionReceived(string aAction, string aId, NameValueCollection aParams)
