@@ -123,9 +123,7 @@ namespace Tests
 			Run ("type UserID anna@example.org");
 			Run ("type Password nope");
 			Run ("tap 62");
-			Device.Tap ("tv_login");
-			Assert.True (Says ("Incorrect e-mail or password"));
-			Device.Pump ();
+			Assert.Contains ("#tv_message \"Incorrect e-mail or password\"", Run ("tap tv_login"));
 			Assert.False (Me.IsLoggedIn ());
 
 			Run ("type Password grace123");

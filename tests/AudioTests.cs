@@ -29,11 +29,8 @@ namespace Tests
 			Run ("page cyderio://button_action?action=audio_play");
 		}
 
-		void Focus (AudioFocus change)
-		{
-			Device.ChangeAudioFocus (change);
-			Device.Pump ();
-		}
+		// Another app or a call takes the sound, or gives it back, as the device's focus command does.
+		string Focus (AudioFocus change) => Run ("focus " + change);
 
 		// The mini player polls on a timer that outlives the test's device: stopped here, so later tests are not slowed.
 		public new void Dispose ()
@@ -173,7 +170,7 @@ namespace Tests
 			Run ("media Play");
 			Assert.True (!Service.paused && p.IsPlaying);
 
-			Focus (AudioFocus.LossTransientCanDuck);
+			Assert.Contains (" playing at 0:00, volume 10%", Focus (AudioFocus.LossTransientCanDuck));
 			Assert.True (p.IsPlaying);
 			Assert.Equal (0.1f, p.Volume);
 			Focus (AudioFocus.Gain);

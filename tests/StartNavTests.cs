@@ -241,13 +241,13 @@ namespace Tests
 		{
 			Start ();
 			Run ("tap menuButton");
-			Run ("tap " + row);
+			var screen = Run ("tap " + row);
 
 			if (route != null) {
 				Assert.True (MenuClosed ());
 				Assert.Equal (route, CydeRio_App.INSTANCE.lastFullUrl);
 			} else
-				Assert.Equal (web, Assert.Single (Device.ExternalIntents).Data.ToString ());
+				Assert.EndsWith ("\nintent: android.intent.action.VIEW " + web + "\n", screen);
 		}
 
 		[Fact]

@@ -136,7 +136,7 @@ namespace Tests
 			Run ("tap textViewQuitChallenge");
 			Device.PickDialog ("Yes");
 			Assert.True (Wait (() => Find<TextView> ("tv_message")?.Text == "Track not found"));
-			Device.Pump ();
+			Run ("clock +3s");
 			Assert.Null (Find<TextView> ("tv_message"));
 			Assert.NotNull (Find<View> ("contentPlaceHolder"));
 			Assert.Equal ("/13/1", Url ());

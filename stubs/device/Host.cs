@@ -2,6 +2,7 @@
 // MainLauncher activity as Android does, and runs one command a line, printing the screen after each.
 using System;
 using System.IO;
+using System.Linq;
 using Android.Content;
 using Android.Views;
 using D = Android.Host.Device;
@@ -33,6 +34,7 @@ namespace DeviceHost
 			var parts = line.Trim ().Split (' ', 2);
 			var arg = parts.Length > 1 ? parts [1].Trim () : "";
 			bool done = true;
+			int intents = D.ExternalIntents.Count;
 			try {
 			switch (parts [0]) {
 			case "open": D.Open (arg); break;
@@ -55,6 +57,7 @@ namespace DeviceHost
 				D.SendBroadcast (new Intent (Intent.ActionMediaButton).PutExtra (Intent.ExtraKeyEvent, new KeyEvent (KeyEventActions.Down, key)));
 				break;
 			case "push": SolnetraSdk.PushManager.Deliver (arg); break;
+			case "focus": D.ChangeAudioFocus (Enum.Parse<Android.Media.AudioFocus> (arg, true)); break;
 			case "screen": case "": break;
 			default: return "unknown command: " + parts [0];
 			}
@@ -62,7 +65,11 @@ namespace DeviceHost
 				return e.Message;
 			}
 			D.Pump ();
-			return (done ? "" : "(nothing to " + parts [0] + ": " + arg + ")\n") + D.Screen ();
+			var screen = (done ? "" : "(nothing to " + parts [0] + ": " + arg + ")\n") + D.Screen ();
+			// The intents the app started for other apps (the browser, the share sheet) since the last command.
+			foreach (var i in D.ExternalIntents.Skip (intents).ToList ())
+				screen += "intent: " + i.Action + (i.Data != null ? " " + i.Data : "") + (i.Type != null ? " " + i.Type + " \"" + i.GetStringExtra (Intent.ExtraSubject) + "\" \"" + i.GetStringExtra (Intent.ExtraText) + "\"" : "") + "\n";
+			return screen;
 		}
 
 		// "+90s", "+15m", "+2h", "+1d" or a TimeSpan ("+01:30:00").

@@ -53,7 +53,7 @@ namespace Android.Host
 			Components = AppDomain.CurrentDomain.GetAssemblies ().Append (App).Distinct ()
 				.Where (a => a == App || a.GetReferencedAssemblies ().Any (r => r.Name == "Mono.Android"))
 				.SelectMany (a => a.GetTypes ()).ToList ();
-			foreach (var l in new System.Collections.IList [] { Activities, Dialogs, Toasts, ExternalIntents, Alarms, Errors, Receivers, Permissions })
+			foreach (var l in new System.Collections.IList [] { Activities, Dialogs, Toasts, ExternalIntents, Alarms, Errors, Receivers, Permissions, Android.Media.MediaPlayer.Loaded })
 				l.Clear ();
 			Notifications.Clear (); SystemServices.Clear (); Services.Clear ();
 			lock (gate) {
@@ -144,11 +144,12 @@ namespace Android.Host
 
 		internal static void Touch () { lock (gate) lastActive = Environment.TickCount64; }
 
-		// Work queued to the thread pool counts too: a request handed to Task.Run is not yet in flight while the pool is busy.
+		// The app has answered: requests done and work due now run (work posted for later runs at its time). Work queued to
+		// the thread pool counts too: a request handed to Task.Run is not yet in flight while the pool is busy.
 		public static bool Idle {
 			get {
 				lock (gate)
-					return !busy && HttpInFlight == 0 && ThreadPool.PendingWorkItemCount == 0 && !queue.Any (q => q.Due <= Uptime + 3000) && Environment.TickCount64 - lastActive > 150;
+					return !busy && HttpInFlight == 0 && ThreadPool.PendingWorkItemCount == 0 && !queue.Any (q => q.Due <= Uptime) && Environment.TickCount64 - lastActive > 150;
 			}
 		}
 

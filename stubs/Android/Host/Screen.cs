@@ -95,6 +95,9 @@ namespace Android.Host
 			lock (Notifications)
 				foreach (var n in Notifications)
 					sb.AppendLine ("notification " + n.Key + ": " + n.Value.Title + " - " + n.Value.Text);
+			lock (MediaPlayer.Loaded)
+				foreach (var p in MediaPlayer.Loaded)
+					sb.AppendLine ("sound: " + p.DataSource + (p.IsPlaying ? " playing" : " paused") + " at " + TimeSpan.FromMilliseconds (p.CurrentPosition).ToString (@"m\:ss") + ", volume " + (int) Math.Round (p.Volume * 100) + "%");
 			return sb.ToString ();
 		});
 

@@ -24,6 +24,8 @@ namespace Android.Media
 	{
 		public static int StandInDuration { get; set; } = 300000;
 		static readonly List<MediaPlayer> playing = new List<MediaPlayer> ();
+		// The players holding a sound (from its source until Reset), which the screen tells of.
+		internal static readonly List<MediaPlayer> Loaded = new List<MediaPlayer> ();
 		long startedAt;
 		int position;
 		bool prepared;
@@ -45,6 +47,7 @@ namespace Android.Media
 		public Task SetDataSourceAsync (Context context, Android.Net.Uri uri)
 		{
 			DataSource = uri.ToString ();
+			lock (Loaded) Loaded.Add (this);
 			return Task.CompletedTask;
 		}
 
@@ -73,7 +76,7 @@ namespace Android.Media
 		}
 
 		public void Stop () { Pause (); prepared = false; }
-		public void Reset () { Stop (); DataSource = null; position = 0; }
+		public void Reset () { Stop (); DataSource = null; position = 0; lock (Loaded) Loaded.Remove (this); }
 		public void Release () => Reset ();
 
 		public void SeekTo (int msec)
