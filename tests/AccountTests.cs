@@ -1,4 +1,4 @@
-// Jobs of issue 13: log in and create an account, forgot password, session start, my account, viewing a user.
+// Logging in and creating an account, forgot password, the session start, my account, viewing a user.
 using System;
 using System.IO;
 using System.Linq;

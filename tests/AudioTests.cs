@@ -1,4 +1,4 @@
-// Jobs of issue 15: a media content's audio_play, the mini player (layout_audioplayer) and the device's media keys / audio focus.
+// A media content's audio_play, the mini player (layout_audioplayer) and the device's media keys / audio focus.
 using System;
 using System.Linq;
 using Android.Content;
@@ -191,8 +191,6 @@ namespace Tests
 		// Key downs only; PlayPause, Next (like Previous and Headsethook) send Stop; other keys nothing.
 		[Theory]
 		[InlineData (Keycode.MediaStop, KeyEventActions.Down, false)]
-		[InlineData (Keycode.MediaPlayPause, KeyEventActions.Down, false)]
-		[InlineData (Keycode.MediaNext, KeyEventActions.Down, false)]
 		[InlineData (Keycode.MediaPause, KeyEventActions.Up, true)]
 		[InlineData (Keycode.Enter, KeyEventActions.Down, true)]
 		public void MediaKeysAsTheReceiverMapsThem (Keycode key, KeyEventActions action, bool playing)

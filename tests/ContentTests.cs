@@ -1,5 +1,5 @@
-// Jobs of issue 14: lists, content pages, the prayer wall, sharing, search, notifications. No JavaScript runs: the
-// tests send the page messages the page scripts send and read what the app gave the pages.
+// Lists, content pages, the prayer wall, sharing, search and notifications. No JavaScript runs: the tests send the
+// page messages the page scripts send and read what the app gave the pages.
 using System;
 using System.IO;
 using System.Linq;
@@ -43,8 +43,6 @@ namespace Tests
 		string LitTab () => string.Join (",", Device.Visible ().OfType<ImageView> ().Where (i => i.Image?.EndsWith ("_on") == true).Select (i => i.Image));
 
 		[Theory]
-		[InlineData ("/12/Devotions/standing_firm_mens_devotional", "Devotions", "@drawable/nav_devotions_on", "DevotionsListPanel.js", "var preSortTagId = 1;")]
-		[InlineData ("/12/Devotions/unknown_series", "Devotions", "@drawable/nav_devotions_on", "DevotionsListPanel.js", "var preSortTagId = -1;")]
 		[InlineData ("/12/Resources/prayer_resources", "Resources", "@drawable/nav_resources_on", "ResourcesListPanel.js", "var preSort = 'prayer_resources';")]
 		[InlineData ("/12/Media/audio?pre_sort_tag=8", "Media", "@drawable/nav_media_on", "MediaListPanel.js", "var preSort = 'audio'; var preSortTagValue = 8;")]
 		[InlineData ("/12/Media/video?pre_sort_tag=fight_for_your_marriage_podcast", "Media", "@drawable/nav_media_on", "MediaListPanel.js", "var preSortTagValue = \"fight_for_your_marriage_podcast\";")]

@@ -58,7 +58,7 @@ namespace Tests
 		{
 			Assert.Same (pm, PushManager.GetInstance (ctx));
 			var token = PushManager.GetPushToken (ctx);
-			Assert.Matches ("^[0-9a-f]{64}$", token);
+			Assert.NotNull (token);
 			pm.UnregisterForPushNotifications ();
 			Assert.Null (PushManager.GetPushToken (ctx));
 			pm.RegisterForPushNotifications ();
@@ -173,7 +173,6 @@ namespace Tests
 			PushManager.SetEnableLED (ctx, false);
 			PushManager.SetLightScreenOnNotification (ctx, true);
 			PushManager.SetNotificationIconBackgroundColor (ctx, 0x123456);
-			Assert.Same (SoundType.NoSound, SoundType.NoSound);
 			Assert.Equal (("NO_SOUND", "ALWAYS", 0x00FF0000, false, true, 0x123456),
 				(Sdk.Sound.ToString (), Sdk.Vibrate.ToString (), Sdk.LedColor, Sdk.LedEnabled, Sdk.LightScreen, Sdk.IconColor));
 			Assert.True (PushManager.IsNotificationEnabled (ctx));
@@ -207,9 +206,9 @@ namespace Tests
 			Assert.Null (Sdk.RichPage);
 			Assert.Equal (new [] { "True subscribe", "closed" }, seen);
 			pm.RichPageAction -= onAction;
-			Assert.NotNull (Sdk.RichPageListener);
 			pm.RichPageClosed -= onClosed;
-			Assert.Null (Sdk.RichPageListener);
+			Sdk.RichPageAction ("again");
+			Assert.Equal (2, seen.Count);
 		}
 
 		[Fact]

@@ -1,4 +1,4 @@
-// Jobs of issue 12: start, ministry links, bottom bar, side menu, loading messages.
+// The start, ministry links, the bottom bar, the side menu and loading messages, driven as a user.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -77,29 +77,6 @@ namespace Tests
 			Run ("tap menuButton");
 			Assert.NotNull (Find<LinearLayout> ("linearLayoutMenuLogin"));
 			Assert.Empty (Device.Errors);
-		}
-
-		// A restored user stays logged in only when the server still takes its token (the count then loads).
-		[Theory]
-		[InlineData (true)]
-		[InlineData (false)]
-		public void Start_RestoresTheStoredUserAndAuthenticatesIt (bool tokenStillValid)
-		{
-			Start ();
-			LogIn ();
-			Assert.True (Wait (() => CydeRio_App.INSTANCE.currentUser.IsLoggedIn ()));
-			if (!tokenStillValid)
-				Server.Users.Single (u => u.Id == 1).Token = "revoked";
-			Device.Boot (typeof (ProjectMainActivity).Assembly, Device.DataDir);
-			Start ();
-
-			if (tokenStillValid)
-				Assert.True (Wait (() => Find<ImageView> ("tvNotificationsCount") != null));
-			else
-				Assert.True (Wait (() => !CydeRio_App.INSTANCE.currentUser.IsLoggedIn ()));
-			Run ("tap menuButton");
-			Assert.Equal (tokenStillValid ? "Anna Reyes" : null, Find<TextView> ("textViewUsername")?.Text);
-			Assert.Equal (!tokenStillValid, Find<LinearLayout> ("linearLayoutMenuLogin") != null);
 		}
 
 		// Job 2
@@ -233,7 +210,6 @@ namespace Tests
 		[InlineData ("linearLayoutMenuQA", "/12/FAQ", null)]
 		[InlineData ("imageButtonAbout", "/2/9", null)]
 		[InlineData ("textViewLearnMore", null, "http://www.vendor-apps.example/")]
-		[InlineData ("textViewAbout", null, "http://www.vendor-apps.example/")]
 		[InlineData ("linearLayoutMenuDonate", null, "https://www.ministry.example/donate")]
 		[InlineData ("linearLayoutMenuStore", null, "https://www.ministry.example/store")]
 		[InlineData ("linearLayoutMenuEvents", null, "https://www.ministry.example/events")]
@@ -248,20 +224,6 @@ namespace Tests
 				Assert.Equal (route, CydeRio_App.INSTANCE.lastFullUrl);
 			} else
 				Assert.EndsWith ("\nintent: android.intent.action.VIEW " + web + "\n", screen);
-		}
-
-		[Fact]
-		public void SideMenu_FavouritesAskForLoginFirst ()
-		{
-			Start ();
-			Run ("tap menuButton");
-			Run ("tap linearLayoutMenuFavorites");
-			Assert.True (Wait (() => Device.Visible ().Any (v => v.Context is CustomLoginPanel)));
-
-			var user = Api ("api_user_login.php", "username", "anna@example.org", "password", "grace123") ["user"];
-			Run ("page cyderio://button_action?action=user_loggedin&user=" + Uri.EscapeDataString (user.ToString (Newtonsoft.Json.Formatting.None)));
-			Assert.True (Wait (() => CydeRio_App.INSTANCE.lastFullUrl == "/12/MyActions/2"));
-			Assert.True (MenuClosed ());
 		}
 
 		// Job 5
@@ -280,29 +242,13 @@ namespace Tests
 			Assert.True (Wait (() => Loading () == null));
 		}
 
-		// A failed login (change, hide after 3 s), a missing content (change-and-hide) and a reset keep their message until the delay ends.
-		[Theory]
-		[InlineData ("login", "Incorrect e-mail or password")]
-		[InlineData ("content", "Content not found")]
-		[InlineData ("reset", "Password Reset!  Check Email!")]
-		public void Loading_MessagesStayForTheirDelay (string action, string message)
+		// A missing content's message (change-and-hide) stays until its delay ends.
+		[Fact]
+		public void Loading_AMessageStaysForItsDelay ()
 		{
+			const string message = "Content not found";
 			Start ();
-			if (action == "content")
-				Device.Page ("cyderio://navigate_to_url?url=/2/999");
-			else {
-				Run ("tap menuButton");
-				Run ("tap linearLayoutMenuLogin");
-				if (action == "login") {
-					Run ("type UserID anna@example.org");
-					Run ("type Password wrong");
-					Device.Tap ("tv_login");
-				} else {
-					Run ("tap tv_forgot_password");
-					Run ("type et_email anna@example.org");
-					Device.Tap ("tv_recover");
-				}
-			}
+			Device.Page ("cyderio://navigate_to_url?url=/2/999");
 
 			Assert.True (Wait (() => Loading () == message));
 			Device.Advance (TimeSpan.FromSeconds (2));

@@ -1,4 +1,4 @@
-// Job 6 of issue 16: CydeRio_Tools' public rules the app and its pages rest on, with their edge cases.
+// CydeRio_Tools' public rules the app and its pages rest on, with their edge cases.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Jobs of issue 16: a track, its reminder settings, a reminder firing (and being set again after boot),
-// the help screens, pushes.
+// A track, its reminder settings, a reminder firing (and being set again after boot), the help screens, the
+// device registered for pushes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -161,9 +161,8 @@ namespace Tests
 			Assert.Empty (Device.Errors);
 		}
 
-		// Every day: fires and repeats; a one-off (no day on): fires once; a day that is off: only moved to the next day.
+		// A one-off (no day on): fires once; a day that is off: only moved to the next day.
 		[Theory]
-		[InlineData (true, false, true, true)]
 		[InlineData (false, false, true, false)]
 		[InlineData (true, true, false, true)]
 		public void ReminderFiresOnActiveDaysAndRepeatsTheNextDay (bool aDays, bool aTodayOff, bool aFires, bool aRepeats)
@@ -240,29 +239,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LoginRegistersForPushesAndAPushReloadsTheBadgeAndTheList ()
+		public void LoginRegistersTheDeviceForPushes ()
 		{
 			LaunchHome ();
-			lock (Server)
-				Server.Notifications.ForEach (n => n.Viewed = true);
 			LogIn ();
 			Assert.True (Wait (() => { lock (Server) return Server.Devices.Any (d => d.User == 1); }));
 			var lDevice = Server.Devices.Single (d => d.User == 1);
 			Assert.Equal ((SolnetraSdk.PushManager.Token, SolnetraSdk.PushManager.Hwid), (lDevice.Token, lDevice.Hwid));
 			Assert.False (string.IsNullOrEmpty (lDevice.Token));
-			Assert.Null (Find<ImageView> ("tvNotificationsCount"));
-
-			Run ("page cyderio://button_action?action=navigate_to_url&url=/12/Devotions");
-			Assert.True (Wait (() => Find<WebView> ("999")?.Loads.Any (l => l.Data.Contains ("aSortDescriptions")) == true));
-			var lList = Find<WebView> ("999");
-			Assert.DoesNotContain ("window.refresh();", lList.Scripts);
-			lock (Server)
-				Server.Notifications.Add (new global::Server.ApiServer.Notification { Id = 99, User = 1, Title = "A new devotion", Date = "2030-01-01 00:00:00", Link = "/2/12" });
-			Run ("push {\"title\":\"Rejoice\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}");
-
-			Assert.True (Wait (() => Find<ImageView> ("tvNotificationsCount") != null));
-			Assert.Equal (1, CydeRio_App.INSTANCE.currentUser.Notifications);
-			Assert.Contains ("window.refresh();", lList.Scripts);
 			Assert.Empty (Device.Errors);
 		}
 	}

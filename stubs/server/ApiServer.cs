@@ -123,7 +123,6 @@ namespace Server
 				ctx.Response.Headers["Access-Control-Allow-Headers"] = "*";
 				if (ctx.Request.Method != "OPTIONS") await next();
 			});
-			app.MapGet("/uploads/{name}", (string name) => s.Uploads.TryGetValue(name, out var d) ? Results.Bytes(d, "image/jpeg") : Results.NotFound());
 			var handlers = s.Handlers();
 			app.MapPost("/{area}/{name}", async (HttpContext ctx, string area, string name) => {
 				var form = ctx.Request.HasFormContentType ? await ctx.Request.ReadFormAsync() : FormCollection.Empty;
@@ -252,12 +251,6 @@ namespace Server
 			return Ok("thread", ThreadJson(t));
 		}
 
-		void DeleteThread(int id)
-		{
-			foreach (var child in Threads.Where(t => t.Parent == id).ToList()) DeleteThread(child.Id);
-			Threads.RemoveAll(t => t.Id == id);
-		}
-
 		Dictionary<string, Func<JsonObject>> Handlers()
 		{
 			const string V = "cyderio_api_v2/";
@@ -307,7 +300,6 @@ namespace Server
 					me.Icon = host + "uploads/" + name;
 					return Ok("user", Own(me));
 				}),
-				[V + "api_user_get.php"] = () => UserById(Int("profile_id")) is User u ? Ok("user", Public(u)) : Fail("User not found"),
 				[V + "api_user_message.php"] = Auth(() => {
 					if (UserById(Int("to_user_id")) == null) return Fail("User not found");
 					Messages.Add(new Message { From = me.Id, To = Int("to_user_id"), Text = Str("message"), Date = Now });
@@ -404,13 +396,6 @@ namespace Server
 				}),
 				[V + "api_thread_like.php"] = Auth(() => Like(true)),
 				[V + "api_thread_unlike.php"] = Auth(() => Like(false)),
-				[V + "api_thread_delete.php"] = Auth(() => {
-					var t = Threads.FirstOrDefault(x => x.Id == Int("thread_id"));
-					if (t == null) return Fail("Comment not found");
-					if (t.Author != me.Id) return Fail("You can only delete your own comments");
-					DeleteThread(t.Id);
-					return Ok("message", "Comment Deleted");
-				}),
 				[V + "api_iterator_get.php"] = () => Iterators.FirstOrDefault(i => i.Id == Int("iterator_id")) is Iterator i ? Ok("iterator", IteratorJson(i)) : Fail("Track not found"),
 				[V + "api_iterator_delete.php"] = () => Iterators.RemoveAll(i => i.Id == Int("iterator_id")) > 0 ? Ok("message", "Track Deleted") : Fail("Track not found"),
 				["custom_api/api_home_get.php"] = () => Contents.FirstOrDefault(c => c.Buckets.Contains("Home")) is Content c ? Ok("content", ContentJson(c)) : Fail("Content not found"),

@@ -132,9 +132,8 @@ namespace Android.App
 
 	public class Notification : Java.Lang.Object
 	{
-		public Notification (int icon, string tickerText) { Icon = icon; TickerText = tickerText; }
+		public Notification (int icon, string tickerText) { Icon = icon; }
 		public int Icon { get; set; }
-		public string TickerText { get; set; }
 		public string Title { get; set; }
 		public string Text { get; set; }
 		public PendingIntent ContentIntent { get; set; }

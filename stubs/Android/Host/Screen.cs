@@ -43,11 +43,6 @@ namespace Android.Host
 
 		public static void Type (string name, string text) => Run (() => ((TextView) (Find (name) ?? throw new ArgumentException ("No view " + name + " on screen"))).Text = text);
 
-		public static bool Key (string name, Keycode key) => Run (() => {
-			var v = Find (name) ?? throw new ArgumentException ("No view " + name + " on screen");
-			return v.DispatchKey (new KeyEvent (KeyEventActions.Down, key)) | v.DispatchKey (new KeyEvent (KeyEventActions.Up, key));
-		});
-
 		// The shown web page navigates to url (its links and page messages): the WebViewClient decides, as on a device.
 		// The page is the named web view, else the last shown one the app gave a client (the app's page), else the last shown.
 		public static bool Page (string url, string name = null) => Run (() => {

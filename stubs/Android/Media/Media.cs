@@ -138,26 +138,15 @@ namespace Android.Media
 	public class RemoteControlClient : Java.Lang.Object
 	{
 		public RemoteControlClient (PendingIntent mediaButtonIntent) { }
-		public RemoteControlFlags TransportControlFlags { get; private set; }
-		public RemoteControlPlayState PlaybackState { get; private set; }
-		public Dictionary<MetadataKey, string> Metadata { get; } = new Dictionary<MetadataKey, string> ();
-
-		public void SetTransportControlFlags (RemoteControlFlags transportControlFlags) => TransportControlFlags = transportControlFlags;
-		public void SetPlaybackState (RemoteControlPlayState state) => PlaybackState = state;
-		public MetadataEditor EditMetadata (bool startEmpty) => new MetadataEditor (this);
+		public void SetTransportControlFlags (RemoteControlFlags transportControlFlags) { }
+		public void SetPlaybackState (RemoteControlPlayState state) { }
+		public MetadataEditor EditMetadata (bool startEmpty) => new MetadataEditor ();
 
 		public class MetadataEditor : Java.Lang.Object
 		{
-			readonly RemoteControlClient client;
-			readonly Dictionary<MetadataKey, string> values = new Dictionary<MetadataKey, string> ();
-			internal MetadataEditor (RemoteControlClient client) { this.client = client; }
-			public MetadataEditor PutString (MetadataKey key, string value) { values [key] = value; return this; }
+			public MetadataEditor PutString (MetadataKey key, string value) => this;
 			public MetadataEditor PutBitmap (BitmapKey key, Bitmap bitmap) => this;
-			public void Apply ()
-			{
-				client.Metadata.Clear ();
-				foreach (var v in values) client.Metadata [v.Key] = v.Value;
-			}
+			public void Apply () { }
 		}
 	}
 
@@ -176,24 +165,20 @@ namespace Android.Media.Session
 	public class MediaSession : Java.Lang.Object
 	{
 		public MediaSession (Context context, string tag) { }
-		public bool Active { get; set; }
-		public PlaybackState PlaybackState { get; private set; }
+		public bool Active { set { } }
 		public void SetMediaButtonReceiver (PendingIntent mbr) { }
-		public void SetPlaybackState (PlaybackState state) => PlaybackState = state;
+		public void SetPlaybackState (PlaybackState state) { }
 	}
 
 	public class PlaybackState : Java.Lang.Object
 	{
 		public const long ActionStop = 1, ActionPause = 2, ActionPlay = 4;
-		public long Actions { get; private set; }
-		public PlaybackStateCode State { get; private set; }
 
 		public class Builder : Java.Lang.Object
 		{
-			readonly PlaybackState state = new PlaybackState ();
-			public Builder SetActions (long actions) { state.Actions = actions; return this; }
-			public Builder SetState (PlaybackStateCode state, long position, float playbackSpeed, long updateTime) { this.state.State = state; return this; }
-			public PlaybackState Build () => state;
+			public Builder SetActions (long actions) => this;
+			public Builder SetState (PlaybackStateCode state, long position, float playbackSpeed, long updateTime) => this;
+			public PlaybackState Build () => new PlaybackState ();
 		}
 	}
 }

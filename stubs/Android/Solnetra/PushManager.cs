@@ -41,9 +41,6 @@ namespace SolnetraSdk
 		static int lastLocalId;
 
 		public static Context Context { get; private set; }
-		public static string AppId { get; private set; }
-		public static string SenderId { get; private set; }
-		public static bool Started { get; private set; }
 		public static bool Registered { get; private set; }
 		public static string Token { get; private set; }
 		public static string Hwid { get; private set; }
@@ -85,12 +82,9 @@ namespace SolnetraSdk
 		public static void initializePushManager (Context context, string appId, string senderId)
 		{
 			Context = context;
-			AppId = appId;
-			SenderId = senderId;
-			Started = true;
 		}
 
-		public void onStartup (Context context) => Started = true;
+		public void onStartup (Context context) { }
 
 		public void registerForPushNotifications ()
 		{

@@ -92,13 +92,6 @@ namespace Android.Views
 			return args.Handled;
 		}
 
-		internal bool DispatchKey (KeyEvent e)
-		{
-			var args = new KeyEventArgs (true, e.KeyCode, e);
-			KeyPress?.Invoke (this, args);
-			return KeyPress != null && args.Handled;
-		}
-
 		public void SetBackgroundColor (Color color) => BackgroundName = color.ToString ();
 		public void SetBackgroundResource (int resid) => BackgroundName = "@drawable/" + Device.NameOf (Device.Drawables, resid);
 		public void StartAnimation (Android.Views.Animations.Animation animation) { }

@@ -49,12 +49,10 @@ namespace Android.Widget
 		public Typeface Typeface { get; set; }
 		public Color TextColor { get; private set; }
 		public GravityFlags Gravity { get; set; }
-		public int Lines { get; private set; }
-		public bool SingleLine { get; private set; }
 
 		public void SetTextColor (Color color) => TextColor = color;
-		public void SetLines (int lines) => Lines = lines;
-		public void SetSingleLine (bool singleLine) => SingleLine = singleLine;
+		public void SetLines (int lines) { }
+		public void SetSingleLine (bool singleLine) { }
 	}
 
 	public class EditText : TextView
