@@ -23,8 +23,7 @@ namespace Android.Media
 	public class MediaPlayer : Java.Lang.Object
 	{
 		public static int StandInDuration { get; set; } = 300000;
-		static readonly List<MediaPlayer> playing = new List<MediaPlayer> ();
-		// The players holding a sound (from its source until Reset), which the screen tells of.
+		// The players holding a sound (from its source until Reset), which the screen tells of and the clock moves on.
 		internal static readonly List<MediaPlayer> Loaded = new List<MediaPlayer> ();
 		long startedAt;
 		int position;
@@ -47,7 +46,7 @@ namespace Android.Media
 		public Task SetDataSourceAsync (Context context, Android.Net.Uri uri)
 		{
 			DataSource = uri.ToString ();
-			lock (Loaded) Loaded.Add (this);
+			lock (Loaded) if (!Loaded.Contains (this)) Loaded.Add (this);
 			return Task.CompletedTask;
 		}
 
@@ -65,14 +64,12 @@ namespace Android.Media
 				return;
 			startedAt = Device.Uptime;
 			IsPlaying = true;
-			lock (playing) playing.Add (this);
 		}
 
 		public void Pause ()
 		{
 			position = CurrentPosition;
 			IsPlaying = false;
-			lock (playing) playing.Remove (this);
 		}
 
 		public void Stop () { Pause (); prepared = false; }
@@ -87,8 +84,8 @@ namespace Android.Media
 
 		internal static void Tick ()
 		{
-			lock (playing)
-				foreach (var p in playing.Where (p => p.CurrentPosition >= p.Duration).ToList ()) {
+			lock (Loaded)
+				foreach (var p in Loaded.Where (p => p.IsPlaying && p.CurrentPosition >= p.Duration).ToList ()) {
 					p.Pause ();
 					Device.Post (() => p.Completion?.Invoke (p, EventArgs.Empty));
 				}
