@@ -112,6 +112,7 @@ namespace Tests
 			Run ("tap linearLayoutMenuLogout");
 			Go ("/2/10?thread_parent=1", () => Web?.Scripts.Contains ("setThreadParent(1);") == true);
 			Assert.Contains (Asset ("Conversation.js"), Html);
+			Assert.Null (Find<ProgressBar> ("888"));
 			Assert.Equal ("", LitTab ());
 			Run ("page cyderio://login");
 			PageLogIn ();

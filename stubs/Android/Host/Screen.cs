@@ -85,8 +85,8 @@ namespace Android.Host
 					sb.AppendLine ("  " + line);
 			}
 			lock (Toasts)
-				foreach (var t in Toasts.TakeLast (3))
-					sb.AppendLine ("toast: " + t);
+				foreach (var t in ToastsShown.Where (t => t.Until > Uptime))
+					sb.AppendLine ("toast: " + t.Text);
 			lock (Notifications)
 				foreach (var n in Notifications)
 					sb.AppendLine ("notification " + n.Key + ": " + n.Value.Title + " - " + n.Value.Text);

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using Android.Content;
+using Android.Views;
+using Android.Widget;
+using BrateLin;
 using CydeRio.Core;
 
 namespace CydeRio.UI.CoreV5
@@ -48,6 +51,13 @@ namespace CydeRio.UI.CoreV5
 		{
 			base.OnWebviewLoadCompleted();
 			SendSortTypes(CreateSortTypes());
+
+			// The page has loaded: the loading dots (tag 888) go, where the layout has them.
+			var lDotProgressView = Utils.CastedViewWithTag<ProgressBar>(this, 888);
+			if (lDotProgressView != null)
+			{
+				lDotProgressView.Visibility = ViewStates.Invisible;
+			}
 
 			// A conversation page shows the replies of one comment.
 			if (mParentThreadId > 0)
