@@ -67,6 +67,7 @@ namespace Tests
 			Assert.True (Wait (() => firstElapsed.Text == "00:20"));
 			Play (31);
 			Assert.False (first.IsPlaying);
+			Assert.True (first.Released);
 			Assert.Null (first.DataSource);
 			Assert.Equal (S3 + "archive/pompano_sunday.mp3", Player.DataSource);
 			Assert.True (Player.IsPlaying && Player.CurrentPosition < 20000);
@@ -186,7 +187,18 @@ namespace Tests
 			Run ("tap loop_image_view");
 			Assert.NotSame (p, Player);
 			Assert.True (Player.IsPlaying && Player.CurrentPosition < 5000);
+
+			// Play and pause pressed before the stream has buffered: it stays paused until played.
+			Run ("media Stop");
+			Device.Run (() => { Key (Keycode.MediaPlay); Key (Keycode.MediaPause); });
+			Device.Pump ();
+			Assert.True (Service.paused && !Player.IsPlaying);
+			Run ("media Play");
+			Assert.True (Player.IsPlaying);
 		}
+
+		static void Key (Keycode key) =>
+			Device.SendBroadcast (new Intent (Intent.ActionMediaButton).PutExtra (Intent.ExtraKeyEvent, new KeyEvent (KeyEventActions.Down, key)));
 
 		// Key downs only; PlayPause, Next (like Previous and Headsethook) send Stop; other keys nothing.
 		[Theory]

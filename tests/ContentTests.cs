@@ -69,6 +69,31 @@ namespace Tests
 			Assert.False (Find<Android.Support.V4.Widget.SwipeRefreshLayout> ("swipeRefresh").Refreshing);
 			Run ("push {\"title\":\"New\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}");
 			Assert.True (Wait (() => Web.Scripts.Count (s => s == "window.refresh();") == 2));
+
+			// Opened again (the panel is reused), a push still refreshes it once.
+			Go ("/2/10", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 10,") == true);
+			Go (route);
+			var refreshes = Web.Scripts.Count (s => s == "window.refresh();");
+			Run ("push {\"title\":\"New\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}");
+			Assert.True (Wait (() => Web.Scripts.Count (s => s == "window.refresh();") > refreshes));
+			Device.Pump ();
+			Assert.Equal (refreshes + 1, Web.Scripts.Count (s => s == "window.refresh();"));
+			Assert.Empty (Device.Errors);
+		}
+
+		// A content without a bucket takes its category as title; favorites whose header fails are built without it.
+		[Fact]
+		public void PagesBuildWithoutABucketOrAHeader ()
+		{
+			Server.Contents.Single (c => c.Id == 30).Buckets.Clear ();
+			Server.Contents.RemoveAll (c => c.Id == 144);
+			LaunchHome ();
+			Go ("/2/30", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 30,") == true);
+			Assert.Equal ("Audio", Title);
+
+			Go ("/12/MyActions");
+			Assert.Contains ("var headerContent = null;", Html);
+			Assert.Contains (Asset ("MyActionContentListPanel.js"), Html);
 			Assert.Empty (Device.Errors);
 		}
 

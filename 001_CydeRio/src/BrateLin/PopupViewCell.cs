@@ -63,8 +63,9 @@ namespace BrateLin
                         this.mActivity.RunOnUiThread(() =>
                         {
                             // The description is wrapped in an html element with a fixed
-                            // background color and loaded as inline HTML.
-                            webView.LoadData("<html style='background-color:#93312E;'>" + aContent.Description + "</html>", "text/html", null);
+                            // background color and loaded as inline HTML (not a data URL, where
+                            // the '#' of the color would start a fragment and cut the rest off).
+                            webView.LoadDataWithBaseURL(null, "<html style='background-color:#93312E;'>" + aContent.Description + "</html>", "text/html", null, null);
                         });
                     }
                     else
@@ -82,6 +83,14 @@ namespace BrateLin
             {
 
                 global::System.Console.WriteLine("CheckUserForLaunchLogin Error:" + error);
+                CydeRio_Tools.RunOnUIThread(() =>
+                {
+                    CydeRio_Tracker.TrackEvent("Popup", "LoadError", "LoadError");
+                    if (onPopupClosed != null)
+                    {
+                        onPopupClosed();
+                    }
+                });
 
             });
 

@@ -203,7 +203,8 @@ namespace BrateLin {
                 } else {
                     // Slug lookup is asynchronous, so the synchronous code at the end runs first
                     // with the placeholder "WAITING", which the router ignores (a home page loading
-                    // meanwhile would land over the post). The callback navigates if the app is ready.
+                    // meanwhile would land over the post). The callback navigates if the app is ready,
+                    // else stores the route for the app to open after startup.
                     aFinalUrl = "WAITING";
                     CydeRio_Services.INSTANCE.GetContentBySlug(postid, "Content", (Content aContent) => {
                         if (aContent != null) {
@@ -214,6 +215,8 @@ namespace BrateLin {
 
                         if (CydeRio_App.INSTANCE != null && CydeRio_App.INSTANCE.hud != null) {
                             CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
+                        } else {
+                            Confg.APP_CUSTOMURL = aFinalUrl;
                         }
                     }, (string aError) => {
                         // A slug that does not exist answers with an error: the devotions list opens.
@@ -262,10 +265,9 @@ namespace BrateLin {
                             CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
                         } else {
                             Console.WriteLine("We are trying to delay ");
-                            // Task.Delay takes milliseconds, so this retry fires after 3 ms and
-                            // runs exactly once. If the app is still not ready then, nothing
-                            // navigates.
-                            Task.Delay(3).ContinueWith((Task t) => {
+                            // Retries once after 3.2 seconds, as the media session branch does.
+                            // If the app is still not ready then, nothing navigates.
+                            Task.Delay(3200).ContinueWith((Task t) => {
                                 if (CydeRio_App.INSTANCE != null && CydeRio_App.INSTANCE.hud != null) {
                                     CydeRio_App.INSTANCE.NavigateToUrl(aFinalUrl);
                                 }

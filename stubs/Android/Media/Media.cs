@@ -74,7 +74,8 @@ namespace Android.Media
 
 		public void Stop () { Pause (); prepared = false; }
 		public void Reset () { Stop (); DataSource = null; position = 0; lock (Loaded) Loaded.Remove (this); }
-		public void Release () => Reset ();
+		public bool Released { get; private set; }
+		public void Release () { Reset (); Released = true; }
 
 		public void SeekTo (int msec)
 		{
@@ -111,6 +112,13 @@ namespace Android.Media
 		public AudioFocusRequest RequestAudioFocus (IOnAudioFocusChangeListener l, Stream streamType, AudioFocus durationHint)
 		{
 			FocusOwner = l;
+			return AudioFocusRequest.Granted;
+		}
+
+		public AudioFocusRequest AbandonAudioFocus (IOnAudioFocusChangeListener l)
+		{
+			if (FocusOwner == l)
+				FocusOwner = null;
 			return AudioFocusRequest.Granted;
 		}
 
@@ -165,6 +173,7 @@ namespace Android.Media.Session
 		public bool Active { set { } }
 		public void SetMediaButtonReceiver (PendingIntent mbr) { }
 		public void SetPlaybackState (PlaybackState state) { }
+		public void Release () { }
 	}
 
 	public class PlaybackState : Java.Lang.Object

@@ -32,8 +32,9 @@ namespace Android.Webkit
 		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl) =>
 			Load (new PageLoad { Url = baseUrl ?? "about:blank", BaseUrl = baseUrl, Data = data, MimeType = mimeType });
 
+		// The data is a data URL's: a '#' in it starts the fragment, which is not shown.
 		public void LoadData (string data, string mimeType, string encoding) =>
-			Load (new PageLoad { Url = "data:" + mimeType, Data = data, MimeType = mimeType });
+			Load (new PageLoad { Url = "data:" + mimeType, Data = data.Split ('#') [0], MimeType = mimeType });
 
 		public void LoadUrl (string url)
 		{

@@ -44,7 +44,14 @@ namespace App.Shared{
             panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
+			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
 			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected override void OnDestroy ()
+        {
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
+            base.OnDestroy ();
         }
 
         protected virtual void GotNotification(string aUrl)

@@ -85,9 +85,8 @@ namespace App.Shared
 
             var OPT = "";
 
-            // Store is checked before favorites here, the reverse of LoadCustom, so a request with
-            // both flags gets the Favorites title and the Store page.
-            if (aParams["store"] == "true")
+            // Favorites beats store here too, as in LoadCustom, so the page matches the title.
+            if (aParams["store"] == "true" && aParams["favorites"] != "true")
             {
                 OPT = "var STORE = true; var FAVORITES = false; var BUCKET = 'Video,Audio,Document'";
             }
@@ -123,8 +122,8 @@ namespace App.Shared
 
 
 
-            // LoadCustom can run more than once, and each run adds another handler, while
-            // OnDestroy removes only one.
+            // LoadCustom can run more than once; the handler is removed first, so it is added once.
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
             CydeRio_App.INSTANCE.onRecievedNotification += GotNotification;
 
 

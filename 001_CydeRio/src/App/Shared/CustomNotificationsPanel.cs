@@ -42,8 +42,15 @@ namespace App.Shared{
             panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
-			// Subscribes per SetupUI call; a second call doubles the refreshes.
+			// Removed first, so a reused panel subscribes once.
+			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
 			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected override void OnDestroy ()
+        {
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
+            base.OnDestroy ();
         }
 
         protected virtual void GotNotification(string aUrl)

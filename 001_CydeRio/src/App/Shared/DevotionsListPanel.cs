@@ -65,8 +65,15 @@ namespace App.Shared{
             panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
-			// Subscribes again on every SetupUI call; repeated calls give repeated refreshes.
+			// Removed first, so a reused panel subscribes once.
+			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
 			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected override void OnDestroy ()
+        {
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
+            base.OnDestroy ();
         }
 
         protected virtual void GotNotification(string aUrl)

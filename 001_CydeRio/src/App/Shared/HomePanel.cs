@@ -47,7 +47,7 @@ namespace App.Shared{
 			CydeRio_App.INSTANCE.hud.SetSection("Home");
 
             // The success callback can arrive off the UI thread, so loading goes through
-            // RunOnUIThread; on failure only a log line is written.
+            // RunOnUIThread; a failure is shown on the loading panel, which then hides.
             Custom_Services.DINSTANCE.GetHome(
                 delegate(Content homeContent)
                 {
@@ -58,6 +58,8 @@ namespace App.Shared{
                     );
                 },delegate(string message){
                     Console.WriteLine ("BasePanel GetContent Error: " + message);
+                    CydeRio_App.INSTANCE.ChangeLoadingPanel(message);
+                    CydeRio_App.INSTANCE.HideLoadingPanel(3000);
                 });	
 		}
 

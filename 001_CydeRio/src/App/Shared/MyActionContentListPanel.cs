@@ -21,7 +21,7 @@ namespace App.Shared{
             CydeRio_App.INSTANCE.hud.SetSection("My Favorites");
 
 						// int.Parse throws if the id text is not an integer. On API failure
-						// SetupUI never runs, so the page stays unbuilt.
+						// the page is built without its header.
 						CydeRio_Services.INSTANCE.GetContent (int.Parse(Lang.MY_FAVORITES_HEADER_ID), "BaseContent", delegate(Content aContent) {
 							CydeRio_Tools.RunOnUIThread(delegate
 						    		{
@@ -32,6 +32,11 @@ namespace App.Shared{
 							 
 						}, delegate(string aError) {
 							System.Console.WriteLine ("MyActionContentListPanel API Fail: " + aError);
+							CydeRio_Tools.RunOnUIThread(delegate
+								{
+									headerContent = null;
+									SetupUI();
+								});
 						});
 
 
@@ -64,7 +69,14 @@ namespace App.Shared{
             panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
+			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
 			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected override void OnDestroy ()
+        {
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
+            base.OnDestroy ();
         }
 
         protected virtual void GotNotification(string aUrl)

@@ -38,9 +38,15 @@ namespace App.Shared{
 	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
             panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
             AddRefresh();
-			// Each SetupUI call subscribes once more, so notifications trigger as many refreshes
-			// as there have been calls.
+			// Removed first, so a reused panel subscribes once.
+			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
 			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+        }
+
+        protected override void OnDestroy ()
+        {
+            CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
+            base.OnDestroy ();
         }
 
         protected virtual void GotNotification(string aUrl)

@@ -49,6 +49,7 @@ namespace BrateLin.Services
 
 		ComponentName remoteComponentName;
 		RemoteControlClient remoteControlClient;
+		MediaSession ms;
   		Binder mBinder;
 		const int NotificationId = 1;
 
@@ -83,7 +84,7 @@ namespace BrateLin.Services
 					audioManager.RegisterRemoteControlClient(remoteControlClient);
 
 
-					MediaSession ms = new MediaSession(ProjectMainActivity.PINSTANCE, ProjectMainActivity.PINSTANCE.PackageName);
+					ms = new MediaSession(ProjectMainActivity.PINSTANCE, ProjectMainActivity.PINSTANCE.PackageName);
 
 					Intent mediaButtonIntent2 = new Intent(ProjectMainActivity.PINSTANCE, typeof(RemoteControlBroadcastReceiver));
 					PendingIntent mediaPenndingIntent2 = PendingIntent.GetBroadcast(this, 0, mediaButtonIntent2, PendingIntentFlags.UpdateCurrent);
@@ -152,10 +153,14 @@ namespace BrateLin.Services
 			// does not itself start audio.
 			player.Prepared += (sender, args) => {				
 				isPrepared = true;
-				player.Start();
+				// A pause while buffering holds: Play resumes it.
+				if (!paused)
+				{
+					player.Start();
+				}
 			};
 
-			// Completion and errors both go through Stop, which resets and drops the player so the
+			// Completion and errors both go through Stop, which resets, releases and drops the player so the
 			// next Play builds a new one.
 			player.Completion += (sender, args) => {
 				Stop();
@@ -319,6 +324,7 @@ namespace BrateLin.Services
 			}
 
 			player.Reset();
+			player.Release();
 			player = null;
 
 			paused = false;
@@ -353,6 +359,12 @@ namespace BrateLin.Services
 			{
 				player.Release();
 				player = null;
+			}
+			ReleaseWifiLock();
+			audioManager.AbandonAudioFocus(this);
+			if (ms != null)
+			{
+				ms.Release();
 			}
 		}
 

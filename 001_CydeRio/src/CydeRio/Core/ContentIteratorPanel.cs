@@ -88,8 +88,9 @@ namespace CydeRio.Core
                 mTextViewTitle.Text = mContentIterator.LinkedContent.Name;
                 mTextViewSubTitle.Text = mContentIterator.LinkedContent.SocialDescription;
 
-                // The click handler is added on every SetupUI call, so repeated calls fire
-                // OnViewSettings more than once.
+                // SetupUI runs again for the reused panel: the handler is removed first, so it is
+                // added once.
+                mSettingsButton.Click -= OnViewSettings;
                 mSettingsButton.Click += OnViewSettings;
 
                 //compute and adjust the progress bar

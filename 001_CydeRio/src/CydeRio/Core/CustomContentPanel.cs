@@ -78,9 +78,8 @@ namespace CydeRio.Core
             string lTemplateText = "";
             if (mContent != null)
             {
-                // Indexing Buckets[0] assumes at least one bucket; an empty list throws here
-                // rather than falling through to the tag and metadata checks.
-                if (mContent.Buckets[0] != null)
+                // Without a bucket the title falls through to the tag and metadata checks.
+                if (mContent.Buckets.Count > 0 && mContent.Buckets[0] != null)
                 {
                     lTemplateText = mContent.Buckets[0].Display;
                     // A first bucket named "CommunityDISABLED" redirects before the section or

@@ -366,7 +366,7 @@ namespace CydeRio.Core
 			}
 			else
 			{
-				var title = aBuckets[0];
+				var title = aBuckets.Count > 0 ? aBuckets[0] : "";
 
 				web = AndroidTools.GetActivityFromString("CustomContentPanel", typeof(CustomContentPanel));
 				((CustomContentPanel)web.Activity).SetContentView(Resource.Layout.activity_view_content);

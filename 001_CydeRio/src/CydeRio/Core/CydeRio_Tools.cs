@@ -38,10 +38,12 @@ namespace CydeRio.Core
 
             client.DownloadDataCompleted += (s, e) =>
             {
+                client.Dispose();
                 if (e.Cancelled || e.Error != null)
                 {
                     CydeRio_App.INSTANCE.ChangeLoadingPanel("An Error Has Occured");
                     CydeRio_App.INSTANCE.HideLoadingPanel(1000);
+                    aOnError();
                     return;
                 }
 
@@ -88,7 +90,7 @@ namespace CydeRio.Core
             var childLeft = location[0];
             var childRight = childLeft + child.Width;
 
-            var childTop = location[1] - child.Height;
+            var childTop = location[1];
             var childBottom = childTop + child.Height;
 
             mChildBounds.Set(childLeft, childTop, childRight, childBottom);

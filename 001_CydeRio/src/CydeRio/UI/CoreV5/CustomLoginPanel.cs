@@ -34,8 +34,8 @@ namespace CydeRio.UI.CoreV5
             // The hud reuses this panel, and a new layout needs its page built again.
             mSetupDone = false;
 
-            // mSetupDone is checked and set only on the UI thread, so whichever of this call and
-            // the content callback runs first builds the page and the other skips.
+            // mSetupDone is checked and set only on the UI thread: this call builds the page unless
+            // it is built, and the content callback builds it again with its background.
             CydeRio_Tools.RunOnUIThread(() => {
 
                 if (!mSetupDone)
@@ -61,7 +61,7 @@ namespace CydeRio.UI.CoreV5
             base.LoadCustom(aOpt1, aOpt2, aParams);
 
             // Int32.Parse throws if the header id text is not a number. On failure only a log line
-            // is written and the page may stay unbuilt if SetupUI has not run yet.
+            // is written and the page keeps no background.
             CydeRio_Services.INSTANCE.GetContent(Int32.Parse(Lang.ACCOUNT_CREATE_HEADER_ID), "BaseContent",
                                                   (Content aContent) =>
                                                   {
@@ -70,11 +70,8 @@ namespace CydeRio.UI.CoreV5
                                                       {
                                                           backgroundContent = aContent;
 
-                                                          if (!mSetupDone)
-                                                          {
-                                                              mSetupDone = true;
-                                                              SetupUI();
-                                                          }
+                                                          mSetupDone = true;
+                                                          SetupUI();
                                                       });
 
                                                   },

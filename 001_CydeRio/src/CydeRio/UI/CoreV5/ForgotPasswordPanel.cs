@@ -83,8 +83,16 @@ namespace CydeRio.UI.CoreV5
                 this.onCancel(); 
             }
             
-            // Parent is non-null only when this activity is embedded in a host activity.
-            this.Parent.OnBackPressed();
+            // Parent is non-null only when this activity is embedded in a host activity;
+            // standalone, back finishes it.
+            if (this.Parent != null)
+            {
+                this.Parent.OnBackPressed();
+            }
+            else
+            {
+                base.OnBackPressed();
+            }
         }
 
         protected virtual void OnReset(object sender, EventArgs e)

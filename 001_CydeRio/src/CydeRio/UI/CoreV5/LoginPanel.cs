@@ -135,8 +135,15 @@ namespace CydeRio.UI.CoreV5
             }
             
             // Parent is set only when this activity is hosted inside another one, and the back
-            // press is handed on to that host.
-            this.Parent.OnBackPressed();
+            // press is handed on to that host; standalone, back finishes it.
+            if (this.Parent != null)
+            {
+                this.Parent.OnBackPressed();
+            }
+            else
+            {
+                base.OnBackPressed();
+            }
         }
 
         protected virtual void OnLogin(object sender, EventArgs e)
