@@ -160,8 +160,8 @@ namespace BrateLin.Services
 				}
 			};
 
-			// Completion and errors both go through Stop, which resets, releases and drops the player so the
-			// next Play builds a new one.
+			// Completion and errors both go through Stop, which resets, releases and drops the
+			// player so the next Play builds a new one.
 			player.Completion += (sender, args) => {
 				Stop();
 			};
