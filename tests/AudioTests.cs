@@ -197,8 +197,9 @@ namespace Tests
 			Assert.True (Player.IsPlaying);
 		}
 
-		static void Key (Keycode key) =>
-			Device.SendBroadcast (new Intent (Intent.ActionMediaButton).PutExtra (Intent.ExtraKeyEvent, new KeyEvent (KeyEventActions.Down, key)));
+		// A media key as the headset sends it, delivered without waiting for the app.
+		static void Key (Keycode key, KeyEventActions action = KeyEventActions.Down) =>
+			Device.SendBroadcast (new Intent (Intent.ActionMediaButton).PutExtra (Intent.ExtraKeyEvent, new KeyEvent (action, key)));
 
 		// Key downs only; PlayPause, Next (like Previous and Headsethook) send Stop; other keys nothing.
 		[Theory]
@@ -209,7 +210,7 @@ namespace Tests
 		{
 			Launch ();
 			Play (30);
-			Device.SendBroadcast (new Intent (Intent.ActionMediaButton).PutExtra (Intent.ExtraKeyEvent, new KeyEvent (action, key)));
+			Key (key, action);
 			Device.Pump ();
 
 			Assert.Equal (playing, Service.player?.IsPlaying == true);

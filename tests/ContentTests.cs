@@ -30,6 +30,9 @@ namespace Tests
 			Device.Pump ();
 		}
 
+		// A content page, once its page carries that content.
+		void GoToContent (int id) => Go ("/2/" + id, () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": " + id + ",") == true);
+
 		// The app's own login page (CustomLoginPanel) after its script logged in with api_user_login.
 		void PageLogIn (string email = "anna@example.org", string password = "grace123")
 		{
@@ -65,16 +68,17 @@ namespace Tests
 			Assert.Equal (route.Contains ("audio?") || route.Contains ("video?"), Html.Contains ("var preSortTagValue"));
 
 			Run ("pull swipeRefresh");
+			var push = "push {\"title\":\"New\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}";
 			Assert.Equal (1, Web.Scripts.Count (s => s == "window.refresh();"));
 			Assert.False (Find<Android.Support.V4.Widget.SwipeRefreshLayout> ("swipeRefresh").Refreshing);
-			Run ("push {\"title\":\"New\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}");
+			Run (push);
 			Assert.True (Wait (() => Web.Scripts.Count (s => s == "window.refresh();") == 2));
 
 			// Opened again (the panel is reused), a push still refreshes it once.
-			Go ("/2/10", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 10,") == true);
+			GoToContent (10);
 			Go (route);
 			var refreshes = Web.Scripts.Count (s => s == "window.refresh();");
-			Run ("push {\"title\":\"New\",\"message\":\"A new devotion\",\"url\":\"/2/12\"}");
+			Run (push);
 			Assert.True (Wait (() => Web.Scripts.Count (s => s == "window.refresh();") > refreshes));
 			Device.Pump ();
 			Assert.Equal (refreshes + 1, Web.Scripts.Count (s => s == "window.refresh();"));
@@ -88,7 +92,7 @@ namespace Tests
 			Server.Contents.Single (c => c.Id == 30).Buckets.Clear ();
 			Server.Contents.RemoveAll (c => c.Id == 144);
 			LaunchHome ();
-			Go ("/2/30", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 30,") == true);
+			GoToContent (30);
 			Assert.Equal ("Audio", Title);
 
 			Go ("/12/MyActions");
@@ -118,7 +122,7 @@ namespace Tests
 		public void AContentPageShowsItsContentAndActsOnItsPage ()
 		{
 			LaunchHome ();
-			Go ("/2/30", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 30,") == true);
+			GoToContent (30);
 			Assert.Equal ("Media", Title);
 			Assert.Equal ("@drawable/nav_media_on", LitTab ());
 			Assert.Contains (Asset ("ContentPage.js"), Html);
@@ -168,7 +172,7 @@ namespace Tests
 		{
 			LaunchHome ();
 			LogIn ();
-			Go ("/2/40", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 40,") == true);
+			GoToContent (40);
 			Assert.Equal ("Prayer Wall", Title);
 			Run ("page cyderio://content_owner_prompt?contentId=abc");
 			Assert.Empty (Device.Dialogs);
@@ -192,7 +196,7 @@ namespace Tests
 		{
 			LaunchHome ();
 			LogIn ();
-			Go ("/2/41", () => Web?.Loads.LastOrDefault ()?.Data.Contains ("\"content_id\": 41,") == true);
+			GoToContent (41);
 			Run ("page cyderio://content_owner_prompt?contentId=41");
 			Device.PickDialog ("Delete Post");
 			Assert.True (Wait (() => Find<TextView> ("tv_message")?.Text == "You can only delete your own posts"));
