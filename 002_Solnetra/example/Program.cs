@@ -7,7 +7,7 @@ using Solnetra;
 
 class ExampleContext : Context { }
 
-class Tags : Java.Lang.Object, ISendPushTagsCallBack, PushManager.IGetTagsListener
+class TagCallbacks : Java.Lang.Object, ISendPushTagsCallBack, PushManager.IGetTagsListener
 {
 	static string Show (IDictionary<string, Java.Lang.Object> tags) => string.Join (", ", tags.Select (t => t.Key + "=" + t.Value));
 	public void OnTagsSent (IDictionary<string, Java.Lang.Object> tags) => Console.WriteLine ("tags sent, now: " + Show (tags));
@@ -21,20 +21,20 @@ static class Program
 	static void Main ()
 	{
 		var context = new ExampleContext ();
-		var tags = new Tags ();
+		var tagCallbacks = new TagCallbacks ();
 		PushManager.InitializePushManager (context, "APP-0001", "sender-0001");
 		var manager = PushManager.GetInstance (context);
 		Console.WriteLine ("token before registering: " + (PushManager.GetPushToken (context) ?? "null"));
-		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["name"] = "Ann" }, tags);
+		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["name"] = "Ann" }, tagCallbacks);
 
 		manager.RegisterForPushNotifications ();
 		Console.WriteLine ("token: " + PushManager.GetPushToken (context));
 		Console.WriteLine ("hardware id: " + PushManager.GetSolnetraHWID (context));
 		manager.SetUserId (context, "user-42");
 
-		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["name"] = "Ann", ["visits"] = new Java.Lang.Integer (1) }, tags);
-		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["visits"] = (Java.Lang.Object) PushManager.IncrementalTag (new Java.Lang.Integer (2)) }, tags);
-		PushManager.GetTagsAsync (context, tags);
+		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["name"] = "Ann", ["visits"] = new Java.Lang.Integer (1) }, tagCallbacks);
+		PushManager.SendTags (context, new Dictionary<string, Java.Lang.Object> { ["visits"] = (Java.Lang.Object) PushManager.IncrementalTag (new Java.Lang.Integer (2)) }, tagCallbacks);
+		PushManager.GetTagsAsync (context, tagCallbacks);
 
 		manager.BadgeNumber = 3;
 		manager.AddBadgeNumber (2);

@@ -21,7 +21,7 @@ namespace BrateLin
     [BroadcastReceiver(Enabled = true)]
     public class AlarmReceiver : BroadcastReceiver
     {
-        protected ProjectMainActivity THEACTIVITY;
+        protected ProjectMainActivity mActivity;
         public static bool IS_APP_LAUNCHED;
         public static MediaPlayer mMediaPlayer;
         public static AlarmEntry LASTALARMENTRY;
@@ -31,9 +31,9 @@ namespace BrateLin
         {
         }
 
-        public void SetContext(ProjectMainActivity a)
+        public void SetContext(ProjectMainActivity aActivity)
         {
-            THEACTIVITY = a;
+            mActivity = aActivity;
         }
 
         public void ResetAlarms()

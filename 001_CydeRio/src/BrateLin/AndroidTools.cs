@@ -15,7 +15,7 @@ namespace BrateLin
 		}
 
 		// Density-independent units to the screen's pixels.
-		public static int PixelsToDp(int aPixels)
+		public static int DpToPixels(int aPixels)
 		{
 			return (int)(aPixels * MainActivity.INSTANCE.Resources.DisplayMetrics.Density);
 		}

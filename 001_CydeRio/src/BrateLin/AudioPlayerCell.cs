@@ -40,16 +40,16 @@ namespace BrateLin
         protected Content mContent;
         private Timer mAudioTimer;
 
-        public AudioPlayerCell(View aView, AudioPlayerBinder aBinder, ProjectMainActivity a)
+        public AudioPlayerCell(View aView, AudioPlayerBinder aBinder, ProjectMainActivity aActivity)
         {
             this.mView = aView;
-            this.mActivity = a;
+            this.mActivity = aActivity;
             mBinder = aBinder;
 
             // View lookup and event wiring are queued on the UI thread, so the view fields stay
             // null until that runs; calling PlayContent straight after construction can meet a
             // null mPlayPauseImageView.
-            a.RunOnUiThread(() =>
+            aActivity.RunOnUiThread(() =>
             {
                 SetupUI();
             });

@@ -19,10 +19,10 @@ namespace BrateLin
         {
             // Only the in-process AudioPlayerBinder is accepted; any other binder throws, because
             // the activity needs the concrete service.
-            var a = service as AudioPlayerBinder;
-            if (a != null)
+            var lBinder = service as AudioPlayerBinder;
+            if (lBinder != null)
             {
-                this.mActivity.binder = a;
+                this.mActivity.binder = lBinder;
                 this.mActivity.isBound = true;
             }
             else

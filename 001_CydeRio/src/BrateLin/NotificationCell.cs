@@ -23,14 +23,14 @@ namespace BrateLin
         /// </summary>
         public override void DrawCell(View aCell, CydeRio.Core.Notification aContent)
         {
-            ImageView mView = aCell.FindViewById<ImageView>(Resource.Id.notification_unviewed);
+            ImageView lUnviewedMarker = aCell.FindViewById<ImageView>(Resource.Id.notification_unviewed);
             if (!aContent.IsViewed)
             {
-				((ImageView)mView).Visibility = ViewStates.Visible;
+				lUnviewedMarker.Visibility = ViewStates.Visible;
             }
 			else
 			{
-                ((ImageView)mView).Visibility = ViewStates.Gone;
+                lUnviewedMarker.Visibility = ViewStates.Gone;
 			}
 
 			aCell.FindViewById<TextView>(Resource.Id.notification_title).Typeface = ProjectMainActivity.FONT_BOLD;

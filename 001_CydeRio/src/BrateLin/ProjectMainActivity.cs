@@ -614,7 +614,7 @@ namespace BrateLin {
                 }
                 // Pushes the player container down by its own height so that it starts off screen.
                 // Height is 0 before layout, in which case nothing moves.
-                audioPlayerContainer.TranslationY = AndroidTools.PixelsToDp(audioPlayerContainer.Height);
+                audioPlayerContainer.TranslationY = AndroidTools.DpToPixels(audioPlayerContainer.Height);
 
             });
 
@@ -643,7 +643,7 @@ namespace BrateLin {
 
                 // Sets the same -55 offset the player animates to, so the popup sits in the
                 // player's slot.
-                audioPlayerContainer.TranslationY = AndroidTools.PixelsToDp(-55);
+                audioPlayerContainer.TranslationY = AndroidTools.DpToPixels(-55);
             });
         }
 
@@ -657,7 +657,7 @@ namespace BrateLin {
                     audioPlayerContainer = FindViewById<LinearLayout>(Resource.Id.audioPlayerRoot);
                 }
 
-                audioPlayerContainer.TranslationY = AndroidTools.PixelsToDp(audioPlayerContainer.Height);
+                audioPlayerContainer.TranslationY = AndroidTools.DpToPixels(audioPlayerContainer.Height);
                 audioPlayerContainer.RemoveAllViews();
             });
         }
@@ -665,13 +665,13 @@ namespace BrateLin {
         public void StopPlaying() {
 
             float from = 0;
-            float to = AndroidTools.PixelsToDp(55);
+            float to = AndroidTools.DpToPixels(55);
 
             // Slides the bar from 0 down to 55 to hide it. The start is fixed at 0 whatever the
             // current offset is.
-            var upAnimator = ObjectAnimator.OfFloat(audioPlayerContainer, "translationY", from, to);
-            upAnimator.SetDuration(500);
-            upAnimator.Start();
+            var downAnimator = ObjectAnimator.OfFloat(audioPlayerContainer, "translationY", from, to);
+            downAnimator.SetDuration(500);
+            downAnimator.Start();
 
             audioPlayerCell.StopContent();
             currentlyPlayingContent = null;
@@ -700,7 +700,7 @@ namespace BrateLin {
 
         }
 
-        public void PlayContent(Content c){
+        public void PlayContent(Content aContent){
             
             if (audioPlayerContainer == null) {
                 // This lookup is posted to the UI thread, while the code below runs at once. When
@@ -708,7 +708,7 @@ namespace BrateLin {
                 // below.
                 RunOnUiThread(() => {
                     audioPlayerContainer = FindViewById<LinearLayout>(Resource.Id.audioPlayerRoot);
-                    audioPlayerContainer.TranslationY = AndroidTools.PixelsToDp(audioPlayerContainer.Height);
+                    audioPlayerContainer.TranslationY = AndroidTools.DpToPixels(audioPlayerContainer.Height);
                 });
             }
 
@@ -734,17 +734,17 @@ namespace BrateLin {
             }
 
             float from = audioPlayerContainer.TranslationY;
-            float to = AndroidTools.PixelsToDp(-55);
+            float to = AndroidTools.DpToPixels(-55);
 
             var animator = ObjectAnimator.OfFloat(audioPlayerContainer, "translationY", from, to);
             animator.SetDuration(500);
             animator.Start();
 
 
-            audioPlayerCell.PlayContent(c);
-            currentlyPlayingContent = c;
+            audioPlayerCell.PlayContent(aContent);
+            currentlyPlayingContent = aContent;
 
-            audioPlayerService.PlayContent(c);
+            audioPlayerService.PlayContent(aContent);
             
 
         }

@@ -14,7 +14,7 @@ namespace CydeRio
         protected Action mOnLoginAction;
         protected CydeRio_App mApp;
         protected CydeRio_Services mServices;
-        protected ILoginPanel mViewUserPanel;
+        protected ILoginPanel mLoginPanel;
 
         public LoginFlow(OnShowUI_LoginPanel aCreatePanel, OnHideUI_LoginPanel aDestroyPanel, OnUserInput_SelectAction aOnLoginComplete, OnUserInput_SelectAction aOnRegister, System.Action aOnLoginAction, OnUserInput_SelectString aOnForgotPassword, CydeRio_App aApp, CydeRio_Services aServices)
         {
@@ -32,33 +32,33 @@ namespace CydeRio
         {
             CydeRio_Tracker.TrackScreen("Login");
 
-            mViewUserPanel = mCreatePanel();
+            mLoginPanel = mCreatePanel();
 
-            mViewUserPanel.onLogin += OnLogin_OnLogin;
-            mViewUserPanel.onCancel += OnLogin_OnCancel;
-            mViewUserPanel.onForgotPassword += OnLogin_OnForgotPassword;
-            mViewUserPanel.onRegister += OnLogin_OnRegister;
-            mViewUserPanel.onLoginWithFacebook += OnLogin_OnFacebookConnect;
+            mLoginPanel.onLogin += OnLogin_OnLogin;
+            mLoginPanel.onCancel += OnLogin_OnCancel;
+            mLoginPanel.onForgotPassword += OnLogin_OnForgotPassword;
+            mLoginPanel.onRegister += OnLogin_OnRegister;
+            mLoginPanel.onLoginWithFacebook += OnLogin_OnFacebookConnect;
         }
 
         override public void Exit()
         {
-            mViewUserPanel.onLogin -= OnLogin_OnLogin;
-            mViewUserPanel.onCancel -= OnLogin_OnCancel;
-            mViewUserPanel.onRegister -= OnLogin_OnRegister;
-            mViewUserPanel.onForgotPassword -= OnLogin_OnForgotPassword;
-            mViewUserPanel.onLoginWithFacebook -= OnLogin_OnFacebookConnect;
+            mLoginPanel.onLogin -= OnLogin_OnLogin;
+            mLoginPanel.onCancel -= OnLogin_OnCancel;
+            mLoginPanel.onRegister -= OnLogin_OnRegister;
+            mLoginPanel.onForgotPassword -= OnLogin_OnForgotPassword;
+            mLoginPanel.onLoginWithFacebook -= OnLogin_OnFacebookConnect;
 
-            mDestroyPanel(mViewUserPanel);
+            mDestroyPanel(mLoginPanel);
 
-            mViewUserPanel = null;
+            mLoginPanel = null;
             mOnLoginComplete = null;
             mOnLoginAction = null;
             mOnRegister = null;
             mApp = null;
             mServices = null;
             mOnForgotPassword = null;
-            mViewUserPanel = null;
+            mLoginPanel = null;
             mCreatePanel = null;
             mDestroyPanel = null;
         }
@@ -87,7 +87,7 @@ namespace CydeRio
             mApp.ChangeLoadingPanel("Login Complete");
             mApp.HideLoadingPanel(1000);
 
-            mDestroyPanel(mViewUserPanel);
+            mDestroyPanel(mLoginPanel);
             mApp.LoggedInWithFacebook();
             CydeRio_Tracker.TrackEvent("User", "Login Complete", "Tap");
             if (mOnLoginComplete != null)

@@ -36,12 +36,12 @@ namespace App.Shared{
             string preGlobalScript = "";
             string[] jsFiles = { "BaseContentList.js", "CommunityListPanel.js"};
             string[] cssFiles = { "BaseContentList.css", "CommunityListPanel.css"};
-            string mainPageUrl = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
+            string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
 
 	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
 
 	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
-            panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
+            panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
 			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
@@ -57,13 +57,13 @@ namespace App.Shared{
         protected virtual void GotNotification(string aUrl)
         {
             //trigger auto refresh
-            CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
         }
 
         public override void Refresh (object sender, System.EventArgs e)
 		{
 			base.Refresh (sender, e);
-			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 		}
 
 		/// <summary>
@@ -76,12 +76,12 @@ namespace App.Shared{
                     Console.WriteLine("user is already logged in, this is a weird place to get to.. some kind of race condition.");
                     return;
                 }
-                // After login the page gets the user as JSON and is re-embedded. tx is checked
+                // After login the page gets the user as JSON and is re-embedded. mWebView is checked
                 // because the panel may be gone by the time login finishes.
                 CydeRio_App.INSTANCE.RequireLogin(delegate
                     {
-                        if(tx != null){
-                            CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", tx);
+                        if(mWebView != null){
+                            CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", mWebView);
                         }
 
                     }

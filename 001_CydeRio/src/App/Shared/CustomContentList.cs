@@ -83,23 +83,23 @@ namespace App.Shared
         {
 
 
-            var OPT = "";
+            var preGlobalScript = "";
 
             // Favorites beats store here too, as in LoadCustom, so the page matches the title.
             if (aParams["store"] == "true" && aParams["favorites"] != "true")
             {
-                OPT = "var STORE = true; var FAVORITES = false; var BUCKET = 'Video,Audio,Document'";
+                preGlobalScript = "var STORE = true; var FAVORITES = false; var BUCKET = 'Video,Audio,Document'";
             }
             else if (aParams["favorites"] == "true")
             {
-                OPT = "var STORE = false; var FAVORITES = true; var BUCKET = 'Video,Audio,Document,Event'";
+                preGlobalScript = "var STORE = false; var FAVORITES = true; var BUCKET = 'Video,Audio,Document,Event'";
             }
             else
             {
                 // The bucket is written as a single-quoted JS string with HTML escaping, so quotes
                 // or a closing script tag in it cannot break out of the inline script; a missing
                 // bucket becomes an empty string.
-                OPT = "var STORE = false; var FAVORITES = false; var BUCKET = " + Newtonsoft.Json.JsonConvert.ToString(aParams["bucket"] ?? "", '\'', Newtonsoft.Json.StringEscapeHandling.EscapeHtml) + ";";
+                preGlobalScript = "var STORE = false; var FAVORITES = false; var BUCKET = " + Newtonsoft.Json.JsonConvert.ToString(aParams["bucket"] ?? "", '\'', Newtonsoft.Json.StringEscapeHandling.EscapeHtml) + ";";
             }
 
 
@@ -115,7 +115,7 @@ namespace App.Shared
             css.Add("CustomContentListPanel.css");
 
 
-            var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), OPT, "", "").GetHTML();
+            var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), preGlobalScript, "", "").GetHTML();
 
             SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, 999), html, CydeRio_App.INSTANCE.lastFullUrl);
 
@@ -134,7 +134,7 @@ namespace App.Shared
         protected virtual void GotNotification(String aUrl)
         {
 
-            CydeRio_Tools.EvaluateJavascript("window.refresh();", sc);
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 
         }
 
@@ -143,7 +143,7 @@ namespace App.Shared
         {
             base.Refresh(sender, e);
             // The page reloads after the base refresh, using the same hook that notifications use.
-            CydeRio_Tools.EvaluateJavascript("window.refresh();", sc);
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
         }
 
 

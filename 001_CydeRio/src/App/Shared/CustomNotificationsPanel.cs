@@ -35,11 +35,11 @@ namespace App.Shared{
             string[] jsFiles = { "CustomNotificationsPanel.js"};
             string[] cssFiles = { "CustomNotificationsPanel.css"};
 
-            string mainPageUrl = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
+            string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
 	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
 
 	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
-            panel.SetUpWebview (web, mainPageUrl, CydeRio_App.INSTANCE.lastFullUrl);
+            panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
 			// Removed first, so a reused panel subscribes once.
@@ -56,13 +56,13 @@ namespace App.Shared{
         protected virtual void GotNotification(string aUrl)
         {
             //trigger auto refresh
-            CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
         }
 
         public override void Refresh (object sender, System.EventArgs e)
 		{
 			base.Refresh (sender, e);
-			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 		}
 
 	    public override void ButtonActionReceived (string aAction, string aId, NameValueCollection aParams)

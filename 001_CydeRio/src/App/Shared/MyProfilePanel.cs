@@ -50,7 +50,7 @@ namespace App.Shared
         {
 
 
-            var OPT = "";
+            var preGlobalScript = "";
 
             var js = new System.Collections.Generic.List<string>();
             js.Add("jquery.ui.widget.js");
@@ -64,7 +64,7 @@ namespace App.Shared
 
 
             CydeRio_App.INSTANCE.hud.SetSection("My Profile");
-            var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), OPT, "", "").GetHTML();
+            var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), preGlobalScript, "", "").GetHTML();
 
             // The web view is found by tag 999; the layout must carry a SwipeableWebView with that
             // tag.
@@ -86,7 +86,7 @@ namespace App.Shared
 
             // The notification URL is ignored; any notification reloads the whole panel through
             // the page's own refresh function.
-            CydeRio_Tools.EvaluateJavascript("window.refresh();", sc);
+            CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 
         }
 
@@ -121,7 +121,7 @@ namespace App.Shared
 
                         // Sends back the user as the app now holds it after Login, not the raw
                         // posted data, so page and app agree.
-                        CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ")", sc);
+                        CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ")", mWebView);
 
                         CydeRio_App.INSTANCE.HideLoadingPanel();
 

@@ -309,10 +309,10 @@ namespace BrateLin.Activities
 			var imageButtonAbout = this.FindViewById<ImageButton>(Resource.Id.imageButtonAbout);
 			imageButtonAbout.Click += linearLayoutAbout_Click;
 
-			SetLang();
+			SetFonts();
 		}
 
-		protected virtual void SetLang()
+		protected virtual void SetFonts()
 		{ 
 			FindViewById<TextView>(Resource.Id.textViewHome).Typeface = ProjectMainActivity.FONT_BOLD;
 			FindViewById<TextView>(Resource.Id.textViewSearch).Typeface = ProjectMainActivity.FONT_BOLD;

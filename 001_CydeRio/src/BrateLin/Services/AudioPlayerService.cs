@@ -49,7 +49,7 @@ namespace BrateLin.Services
 
 		ComponentName remoteComponentName;
 		RemoteControlClient remoteControlClient;
-		MediaSession ms;
+		MediaSession mediaSession;
   		Binder mBinder;
 		const int NotificationId = 1;
 
@@ -84,22 +84,22 @@ namespace BrateLin.Services
 					audioManager.RegisterRemoteControlClient(remoteControlClient);
 
 
-					ms = new MediaSession(ProjectMainActivity.PINSTANCE, ProjectMainActivity.PINSTANCE.PackageName);
+					mediaSession = new MediaSession(ProjectMainActivity.PINSTANCE, ProjectMainActivity.PINSTANCE.PackageName);
 
 					Intent mediaButtonIntent2 = new Intent(ProjectMainActivity.PINSTANCE, typeof(RemoteControlBroadcastReceiver));
 					PendingIntent mediaPenndingIntent2 = PendingIntent.GetBroadcast(this, 0, mediaButtonIntent2, PendingIntentFlags.UpdateCurrent);
 
-					ms.SetMediaButtonReceiver(mediaPenndingIntent2);
-					ms.Active = true;
+					mediaSession.SetMediaButtonReceiver(mediaPenndingIntent2);
+					mediaSession.Active = true;
 
-					PlaybackState ps = new PlaybackState.Builder()
+					PlaybackState playbackState = new PlaybackState.Builder()
 							.SetActions(PlaybackState.ActionPlay |
 										PlaybackState.ActionPause |
 										PlaybackState.ActionStop)
 							.SetState(PlaybackStateCode.Playing, 0, 1.0f, SystemClock.ElapsedRealtime())
 							.Build();
 
-					ms.SetPlaybackState(ps);
+					mediaSession.SetPlaybackState(playbackState);
 				}
 
 				remoteControlClient.SetTransportControlFlags(RemoteControlFlags.PlayPause | RemoteControlFlags.Play | RemoteControlFlags.Pause | RemoteControlFlags.Stop);
@@ -362,9 +362,9 @@ namespace BrateLin.Services
 			}
 			ReleaseWifiLock();
 			audioManager.AbandonAudioFocus(this);
-			if (ms != null)
+			if (mediaSession != null)
 			{
-				ms.Release();
+				mediaSession.Release();
 			}
 		}
 

@@ -48,10 +48,10 @@ namespace CydeRio.Core
 
         protected ImageNavButton mLastSelectedButton = null;
 
-        public BottomNavigation(View aView, BrateLin.ProjectMainActivity a)
+        public BottomNavigation(View aView, BrateLin.ProjectMainActivity aActivity)
         {
             mView = aView;
-            mActivity = a;
+            mActivity = aActivity;
             //build the navigation buttons
             mActivity.RunOnUiThread(() =>
             {
@@ -69,7 +69,7 @@ namespace CydeRio.Core
         /// <summary>
         /// The content argument is not used; only the buckets decide the selection.
         /// </summary>
-        public void SetPage(List<string> aBuckets, Content c)
+        public void SetPage(List<string> aBuckets, Content aContent)
         {
             SetPage(aBuckets);
         }
@@ -120,21 +120,21 @@ namespace CydeRio.Core
         }
 
         /// <summary>
-        /// Always deselects the previous button first, so passing null, or false for aBool, leaves
+        /// Always deselects the previous button first, so passing null, or false for aSelect, leaves
         /// no button highlighted.
         /// </summary>
-        public void SelectButton(ImageNavButton aTextView, bool aBool)
+        public void SelectButton(ImageNavButton aButton, bool aSelect)
         {
            
             if (mLastSelectedButton != null) mLastSelectedButton.Select(false);
            
-            mLastSelectedButton = aTextView;
+            mLastSelectedButton = aButton;
 
-            if (aBool)
+            if (aSelect)
             {
                 if (mLastSelectedButton != null)
                 {
-                    mLastSelectedButton = aTextView;
+                    mLastSelectedButton = aButton;
                    
                     mLastSelectedButton.Select(true);
                     

@@ -142,9 +142,9 @@ namespace CydeRio.Core
             ProjectMainActivity.PINSTANCE.ShowMessage(tVAH.View, ProjectMainActivity.PINSTANCE.slideUp);
         }
 
-        public virtual void SetContentIterator(ContentIterator aContent)
+        public virtual void SetContentIterator(ContentIterator aContentIterator)
         {
-            ITERATOR = this.mContentIterator = aContent;
+            ITERATOR = this.mContentIterator = aContentIterator;
             CydeRio_Tools.RunOnUIThread(() =>
             {
                 SetupUI();

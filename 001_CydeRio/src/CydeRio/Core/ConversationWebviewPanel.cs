@@ -32,7 +32,7 @@ namespace CydeRio.Core
         protected override void PrepareControls()
         {
             base.PrepareControls();
-            pw = Utils.CastedViewWithTag<WebView>(this, WEBVIEW);
+            mPageWebView = Utils.CastedViewWithTag<WebView>(this, WEBVIEW);
         }
 
         /// <summary>
@@ -66,12 +66,12 @@ namespace CydeRio.Core
             var helper = new Custom_WebHelper(mJs, mCss, js, "");
             helper.bodyClasses = "";
             var html = helper.GetHTML();
-            pw = Utils.CastedViewWithTag<WebView>(this, WEBVIEW);
-            SetUpWebview (pw, html, "rad"); 
+            mPageWebView = Utils.CastedViewWithTag<WebView>(this, WEBVIEW);
+            SetUpWebview (mPageWebView, html, "rad"); 
 
 
             // Set after loading so the page draws over the panel background.
-            pw.SetBackgroundColor(Color.Transparent);
+            mPageWebView.SetBackgroundColor(Color.Transparent);
         }
     }
 

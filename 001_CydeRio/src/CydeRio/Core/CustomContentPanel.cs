@@ -222,12 +222,12 @@ namespace CydeRio.Core
                 else
                 {
                     // After login, the page receives the current user and is re-embedded so it
-                    // renders for the logged-in user; tx is checked because the WebView may be
+                    // renders for the logged-in user; mWebView is checked because the WebView may be
                     // gone by then.
                     CydeRio_App.INSTANCE.RequireLogin(() => {
-                        if ((tx != null))
+                        if ((mWebView != null))
                         {
-                            CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", tx);
+                            CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", mWebView);
                         }
                     });
                 }
@@ -238,9 +238,9 @@ namespace CydeRio.Core
             }
         }
 
-        protected override void OnCommentAdded(CHThread b)
+        protected override void OnCommentAdded(CHThread aThread)
         {
-            base.OnCommentAdded(b);
+            base.OnCommentAdded(aThread);
            
         }
 

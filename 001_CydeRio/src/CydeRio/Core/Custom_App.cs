@@ -384,13 +384,13 @@ namespace CydeRio.Core
 			var title = aBuckets[0];
 
 
-			ViewActivityHolder features = AndroidTools.GetActivityFromString("CustomContentListHtmlPanel", typeof(CustomContentListHtmlPanel));
-			((CustomContentListHtmlPanel)features.Activity).SetContentView(Resource.Layout.activity_view_content_list);
-			((CustomContentListHtmlPanel)features.Activity).SetOptions(new string[] { "progressbar.min.js", "ContentListPanel.js" }, new string[] { "ContentListPanel.css" }, "",aBuckets, aTags, mCacheKey, true, true, false);
+			ViewActivityHolder holder = AndroidTools.GetActivityFromString("CustomContentListHtmlPanel", typeof(CustomContentListHtmlPanel));
+			((CustomContentListHtmlPanel)holder.Activity).SetContentView(Resource.Layout.activity_view_content_list);
+			((CustomContentListHtmlPanel)holder.Activity).SetOptions(new string[] { "progressbar.min.js", "ContentListPanel.js" }, new string[] { "ContentListPanel.css" }, "",aBuckets, aTags, mCacheKey, true, true, false);
 
-			ProjectMainActivity.PINSTANCE.ChangePage(features.View, features.ClassName);
+			ProjectMainActivity.PINSTANCE.ChangePage(holder.View, holder.ClassName);
 
-			return (IContentListPanel)features.Activity;
+			return (IContentListPanel)holder.Activity;
 		}
 
 		public virtual void ProcessIncomingMessageDelegate(List<UserMessage> aMessages)

@@ -18,9 +18,8 @@ namespace CydeRio.UI.CoreV5
 	{
 		public const int WEBVIEW = 999;
 
-		protected WebView tx;
-		protected WebView sc;
-		protected WebView pw;
+		protected WebView mWebView;
+		protected WebView mPageWebView;
 		protected SwipeRefreshLayout mRefreshLayout;
 
 		// Back is the hud's (popups, menu).
@@ -31,8 +30,7 @@ namespace CydeRio.UI.CoreV5
 
 		public void SetUpWebview(WebView aWebView, string aHtml, string aBaseUrl)
 		{
-			tx = aWebView;
-			sc = aWebView;
+			mWebView = aWebView;
 			aWebView.Settings.JavaScriptEnabled = true;
 			aWebView.SetWebViewClient(new BaseWebViewClient(this));
 			aWebView.LoadDataWithBaseURL(aBaseUrl, aHtml, "text/html", "UTF-8", null);
@@ -74,7 +72,7 @@ namespace CydeRio.UI.CoreV5
 		protected void SendSortTypes(List<SortType> aSortTypes)
 		{
 			JArray lTypes = new JArray(aSortTypes.Select((SortType aType, int aIndex) => new JObject { { "name", aType.Name }, { "index", aIndex } }));
-			CydeRio_Tools.EvaluateJavascript("setSortTypes(" + lTypes.ToString(Newtonsoft.Json.Formatting.None) + ");", tx);
+			CydeRio_Tools.EvaluateJavascript("setSortTypes(" + lTypes.ToString(Newtonsoft.Json.Formatting.None) + ");", mWebView);
 		}
 
 		protected void AddRefresh()

@@ -64,13 +64,13 @@ namespace CydeRio.UI.CoreV5
 
 		protected virtual void GotNotification(string aUrl)
 		{
-			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 		}
 
 		public override void Refresh(object sender, EventArgs e)
 		{
 			base.Refresh(sender, e);
-			CydeRio_Tools.EvaluateJavascript("window.refresh();", tx);
+			CydeRio_Tools.EvaluateJavascript("window.refresh();", mWebView);
 		}
 	}
 }

@@ -62,7 +62,7 @@ namespace CydeRio.UI.CoreV5
 			// A conversation page shows the replies of one comment.
 			if (mParentThreadId > 0)
 			{
-				CydeRio_Tools.EvaluateJavascript("setThreadParent(" + mParentThreadId + ");", tx);
+				CydeRio_Tools.EvaluateJavascript("setThreadParent(" + mParentThreadId + ");", mWebView);
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace CydeRio.UI.CoreV5
 			{
 				// After login the page gets the user and is re-embedded, as on the content page.
 				CydeRio_App.INSTANCE.RequireLogin(() => {
-					CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", tx);
+					CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", mWebView);
 				});
 			}
 		}

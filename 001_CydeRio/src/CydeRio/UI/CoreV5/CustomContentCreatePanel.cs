@@ -53,11 +53,11 @@ namespace CydeRio.UI.CoreV5
 	        string[] jsFiles = { "jquery.ui.widget.js", "jquery.iframe-transport.js", "jquery.fileupload.js", "GroupPostPanel.js"};
             string[] cssFiles = { "GroupPostPanel.css" };
 
-            string mainPageUrl = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
+            string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
 
 	        CustomWebviewPanel panel = this;
 	        WebView web = Utils.CastedViewWithTag<SwipeableWebView> (panel, 999);
-            panel.SetUpWebview (web, mainPageUrl, "rad");
+            panel.SetUpWebview (web, html, "rad");
             //the above treats this as a form of 'content authoring'
         }
 

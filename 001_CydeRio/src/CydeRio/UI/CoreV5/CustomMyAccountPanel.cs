@@ -98,20 +98,20 @@ namespace CydeRio.UI.CoreV5
             {
 
                 // The notification choice is sent as the text "true" or "false", not as a bool.
-                string cBool = "true";
+                string lReceiveReplies = "true";
                 if (!mCheckBoxNotifications.Checked)
                 {
-                    cBool = "false";
+                    lReceiveReplies = "false";
                 }
 
                 // Add throws on a duplicate key, so each dimension key may appear only once here.
-                Dictionary<int, string> cDict = new Dictionary<int, string>();
-                cDict.Add(META_MYDESCRIPTION, myDescription.Text);
-                cDict.Add(META_MYADDRESS, myAddress.Text);
+                Dictionary<int, string> lDimensions = new Dictionary<int, string>();
+                lDimensions.Add(META_MYDESCRIPTION, myDescription.Text);
+                lDimensions.Add(META_MYADDRESS, myAddress.Text);
 
                 // Company, phone, address, city and state are sent empty; the email is passed both
                 // as email and as username.
-                UpdateUser(mEditTextFirstName.Text, mEditTextLastName.Text, mEditTextEmail.Text, "", "", "", "", "", mEditTextZip.Text, mEditTextEmail.Text, mEditTextEnterNewPassword.Text, cBool, cDict);
+                UpdateUser(mEditTextFirstName.Text, mEditTextLastName.Text, mEditTextEmail.Text, "", "", "", "", "", mEditTextZip.Text, mEditTextEmail.Text, mEditTextEnterNewPassword.Text, lReceiveReplies, lDimensions);
             }
         }
 

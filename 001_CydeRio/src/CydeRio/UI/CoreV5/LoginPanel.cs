@@ -63,11 +63,11 @@ namespace CydeRio.UI.CoreV5
         public event OnUserInput_Emtpy onRegister;
         public event OnUserInput_SelectString onLoginWithFacebook;
 
-        public virtual void LoginWithFacebook(string aToke)
+        public virtual void LoginWithFacebook(string aToken)
         {
             if (this.onLoginWithFacebook != null)
             {
-                this.onLoginWithFacebook(aToke);
+                this.onLoginWithFacebook(aToken);
             }
         }
 

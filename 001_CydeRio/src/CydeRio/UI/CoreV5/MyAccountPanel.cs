@@ -167,7 +167,7 @@ namespace CydeRio.UI.CoreV5
             // The tag constant EMAILTEXT (60) is reused here as the icon size, and
             // UPDATEINFORMATIONBUTTON (30) as the corner radius, so renumbering those tags also
             // changes the icon.
-            int myImageSize = BrateLin.AndroidTools.PixelsToDp(EMAILTEXT);
+            int myImageSize = BrateLin.AndroidTools.DpToPixels(EMAILTEXT);
             
             Picasso.With(MainActivity.INSTANCE.BaseContext)
                    .Load(ProjectMainActivity.GetImageUrl(mUser.Icon))
@@ -248,11 +248,11 @@ namespace CydeRio.UI.CoreV5
             }
         }
 
-        public void UploadBitmap(Bitmap b)
+        public void UploadBitmap(Bitmap aBitmap)
         {
             // The photo is scaled to fit 800 by 800 before compressing, which keeps the upload
             // size bounded.
-            Bitmap resizedBitmap = AndroidTools.GetResizedBitmap(b, 800, 800);
+            Bitmap resizedBitmap = AndroidTools.GetResizedBitmap(aBitmap, 800, 800);
             MemoryStream stream = new MemoryStream();
             // JPEG quality reuses the tag value EMAILTEXT, which is 60.
             resizedBitmap.Compress(Bitmap.CompressFormat.Jpeg, EMAILTEXT, stream);
@@ -289,7 +289,7 @@ namespace CydeRio.UI.CoreV5
 
         protected virtual void SetupUserIcon()
         {
-            int myImageSize = BrateLin.AndroidTools.PixelsToDp(EMAILTEXT);
+            int myImageSize = BrateLin.AndroidTools.DpToPixels(EMAILTEXT);
             
             Picasso.With(MainActivity.INSTANCE.BaseContext)
                    .Load(ProjectMainActivity.GetImageUrl(mUser.Icon))
