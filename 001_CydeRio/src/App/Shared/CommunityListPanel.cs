@@ -40,7 +40,7 @@ namespace App.Shared{
 
 	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
 
-	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
+	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, WEBVIEW);
             panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();

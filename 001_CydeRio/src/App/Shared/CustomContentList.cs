@@ -117,7 +117,7 @@ namespace App.Shared
 
             var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), preGlobalScript, "", "").GetHTML();
 
-            SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, 999), html, CydeRio_App.INSTANCE.lastFullUrl);
+            SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, WEBVIEW), html, CydeRio_App.INSTANCE.lastFullUrl);
 
 
 

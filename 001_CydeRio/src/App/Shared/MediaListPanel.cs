@@ -61,7 +61,7 @@ namespace App.Shared{
             string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
             
 		    CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
-		    WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
+		    WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, WEBVIEW);
             panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();

@@ -66,9 +66,7 @@ namespace App.Shared
             CydeRio_App.INSTANCE.hud.SetSection("My Profile");
             var html = new Custom_WebHelper(js.ToArray(), css.ToArray(), preGlobalScript, "", "").GetHTML();
 
-            // The web view is found by tag 999; the layout must carry a SwipeableWebView with that
-            // tag.
-            SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, 999), html, CydeRio_App.INSTANCE.lastFullUrl);
+            SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, WEBVIEW), html, CydeRio_App.INSTANCE.lastFullUrl);
 
 
 

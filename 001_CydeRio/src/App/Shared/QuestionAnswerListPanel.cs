@@ -35,7 +35,7 @@ namespace App.Shared{
 
 	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
 
-	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, 999);
+	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, WEBVIEW);
             panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
             AddRefresh();
 			// Removed first, so a reused panel subscribes once.

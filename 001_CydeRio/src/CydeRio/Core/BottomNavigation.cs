@@ -58,11 +58,11 @@ namespace CydeRio.Core
 
                 // Button A uses the same resource for both states, so it looks the same when
                 // selected.
-                mNavButtonA = new ImageNavButton(BUTTONA, IMAGEA, TEXTVIEWA, mView, 2131099760, 2131099760, () => { OnButtonAPressed(); });
-                mNavButtonB = new ImageNavButton(BUTTONB, IMAGEB, TEXTVIEWB, mView, 2131099756, 2131099755, () => { OnButtonBPressed(); });
-                mNavButtonC = new ImageNavButton(BUTTONC, IMAGEC, TEXTVIEWC, mView, 2131099833, 2131099832, () => { OnButtonCPressed(); });
-                mNavButtonD = new ImageNavButton(BUTTOND, IMAGED, TEXTVIEWD, mView, 2131099810, 2131099809, () => { OnButtonDPressed(); });
-                mNavButtonE = new ImageNavButton(BUTTONE, IMAGEE, TEXTVIEWE, mView, 2131099835, 2131099834, () => { OnButtonEPressed(); });
+                mNavButtonA = new ImageNavButton(BUTTONA, IMAGEA, TEXTVIEWA, mView, BrateLin.Resource.Drawable.nav_home, BrateLin.Resource.Drawable.nav_home, () => { OnButtonAPressed(); });
+                mNavButtonB = new ImageNavButton(BUTTONB, IMAGEB, TEXTVIEWB, mView, BrateLin.Resource.Drawable.nav_devotions_off, BrateLin.Resource.Drawable.nav_devotions_on, () => { OnButtonBPressed(); });
+                mNavButtonC = new ImageNavButton(BUTTONC, IMAGEC, TEXTVIEWC, mView, BrateLin.Resource.Drawable.nav_resources_off, BrateLin.Resource.Drawable.nav_resources_on, () => { OnButtonCPressed(); });
+                mNavButtonD = new ImageNavButton(BUTTOND, IMAGED, TEXTVIEWD, mView, BrateLin.Resource.Drawable.nav_media_off, BrateLin.Resource.Drawable.nav_media_on, () => { OnButtonDPressed(); });
+                mNavButtonE = new ImageNavButton(BUTTONE, IMAGEE, TEXTVIEWE, mView, BrateLin.Resource.Drawable.nav_community_off, BrateLin.Resource.Drawable.nav_community_on, () => { OnButtonEPressed(); });
             });
         }
 

@@ -21,7 +21,7 @@ namespace CydeRio.Core
         public override void SetContentView(int layoutResID)
         {
             base.SetContentView(layoutResID);
-            // SetupUI runs after the layout is set so the WebView with tag 999 can be found.
+            // SetupUI runs after the layout is set so the WebView can be found by its tag.
             CydeRio_Tools.RunOnUIThread(() => { this.SetupUI(); });
         }
 
@@ -29,7 +29,7 @@ namespace CydeRio.Core
         {
             base.OnWebviewLoadCompleted();
 
-            var wv = Utils.CastedViewWithTag<SwipeableWebView>(this, 999);
+            var wv = Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW);
             wv.SetBackgroundColor(Android.Graphics.Color.Transparent);
         }
 
@@ -38,9 +38,8 @@ namespace CydeRio.Core
         /// </summary>
         public bool OnBackPressedInPopup()
         {
-            // 2131165390 is the resource id of the panel being hidden; returning true marks the
-            // back press as handled.
-            MainActivity.INSTANCE.HidePanel(FindViewById<View>(2131165390));
+            // Returning true marks the back press as handled.
+            MainActivity.INSTANCE.HidePanel(FindViewById<View>(Resource.Id.myPanel));
             return true;
         }
 
@@ -84,7 +83,7 @@ namespace CydeRio.Core
             var helper = new Custom_WebHelper(new[] { "jquery.ui.widget.js", "CommunityCreatePanel.js", "moment.min.js" }, new[] { "CommunityCreatePanel.css" }, content);
           
             var html = helper.GetHTML();
-            var wv = Utils.CastedViewWithTag<SwipeableWebView>(this, 999);
+            var wv = Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW);
             
             this.SetUpWebview(wv, html, "rad");
             // Set here and again on load completion so the WebView stays transparent after its
@@ -106,7 +105,7 @@ namespace CydeRio.Core
             if (aMessage.IndexOf("://navigate_to_url") > -1)
             {
                 //close the inner panel
-                ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<View>(2131165390), ProjectMainActivity.PINSTANCE.slideDown);
+                ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<View>(Resource.Id.myPanel), ProjectMainActivity.PINSTANCE.slideDown);
             }
 
             base.EmbeddableMessageReceived(aMessage, aParams);
@@ -120,7 +119,7 @@ namespace CydeRio.Core
             {
                 case "close_modal":
                     CydeRio_Tracker.TrackEvent("CommunityCreate", "Cancel", "Tap");
-                    ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<View>(2131165390), ProjectMainActivity.PINSTANCE.slideDown);
+                    ProjectMainActivity.PINSTANCE.HidePanel(FindViewById<View>(Resource.Id.myPanel), ProjectMainActivity.PINSTANCE.slideDown);
                     break;
                 case "post_general_share":
                     Console.WriteLine("POST GENERAL SHARE!");

@@ -129,7 +129,7 @@ namespace CydeRio.Core
             // Items past the current position do nothing; only reached or earlier items open.
             if (selectedResource.ChildId <= mContentIterator.Position)
             {
-                if (onViewUrl != null) onViewUrl("/" + 13.ToString() + "/" + mContentIterator.Id.ToString() + "/" + selectedResource.ChildId.ToString());
+                if (onViewUrl != null) onViewUrl("/13/" + mContentIterator.Id.ToString() + "/" + selectedResource.ChildId.ToString());
             }
 
         }

@@ -95,9 +95,9 @@ namespace CydeRio.Core
                 {
                     lTemplateText = mContent.GetFirstTagOfType(1).Name;
                 }
-                else if (mContent.GetFirstMetaDataByKey(1) != null)
+                else if (mContent.GetFirstMetaDataByKey(Custom_App.METAKEY_SECTION_TITLE_OVERRIDE) != null)
                 {
-                    lTemplateText = mContent.GetFirstMetaDataByKey(1) + "";
+                    lTemplateText = mContent.GetFirstMetaDataByKey(Custom_App.METAKEY_SECTION_TITLE_OVERRIDE) + "";
                 }
             }
 

@@ -362,7 +362,7 @@ namespace CydeRio.Core
 				web = AndroidTools.GetActivityFromString("ConversationWebviewPanel", typeof(ConversationWebviewPanel));
 				((ConversationWebviewPanel)web.Activity).SetContentView(Resource.Layout.activity_view_content);
 				((ConversationWebviewPanel)web.Activity).SetOptions(new string[] { "Conversation.js", "ThreadableListWebviewPanel.js" }, new string[] { "ThreadableListWebviewPanel.css", "Conversation.css" }, 0, int.Parse(collection["thread_parent"]), 0, true);
-                ((WebView)Utils.CastedViewWithTag<WebView>(web.View, 999)).SetBackgroundColor(Color.Transparent);
+                Utils.CastedViewWithTag<WebView>(web.View, BaseActivity.WEBVIEW).SetBackgroundColor(Color.Transparent);
 			}
 			else
 			{

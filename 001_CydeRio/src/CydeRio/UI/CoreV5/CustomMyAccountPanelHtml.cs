@@ -83,15 +83,15 @@ namespace CydeRio.UI.CoreV5
             string headerSrc = new Custom_WebHelper(new string[] { "jquery.ui.widget.js", "jquery.iframe-transport.js", "jquery.fileupload.js", "CustomEditAccountPanel.js" }, 
                                                     new string[] { "CustomEditAccountPanel.css" }, headerJS, "", "").GetHTML();
 
-            SetUpWebview(Utils.CastedViewWithTag<SwipeableWebView>(this, 999), headerSrc, "rad");
+            SetUpWebview(Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW), headerSrc, "rad");
 
-			Utils.CastedViewWithTag<SwipeableWebView>(this, 999).SetBackgroundColor(Color.Transparent);
+			Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW).SetBackgroundColor(Color.Transparent);
 		}
 
 		protected override void OnWebviewLoadCompleted()
 		{
 			base.OnWebviewLoadCompleted();
-			Utils.CastedViewWithTag<SwipeableWebView>(this, 999).SetBackgroundColor(Color.Transparent);
+			Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW).SetBackgroundColor(Color.Transparent);
 		}
 
 		protected override void ViewStringUrl(string aUrl, NameValueCollection aParams)

@@ -59,8 +59,7 @@ namespace CydeRio.UI.CoreV5
             // Create custom header
             string headerJS = "var mUser = new User(); mUser.initialize(" + userJson + ")";
             string headerSrc = new Custom_WebHelper(new string[] { "CustomProfilePanel.js", "moment.min.js" }, new string[] { "CustomProfilePanel.css" }, headerJS, "", "").GetHTML();
-            // The web view is found by tag 999; every web panel here uses that same tag.
-            SetUpWebview(Utils.CastedViewWithTag<SwipeableWebView>(this, 999), headerSrc, "rad");
+            SetUpWebview(Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW), headerSrc, "rad");
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace CydeRio.UI.CoreV5
 		{
 			base.SetContentView(layoutResID);
 
-			mFeaturedWebView = Utils.CastedViewWithTag<SwipeableWebView>(this, 999);
+			mFeaturedWebView = Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW);
 			mFeaturedWebView.SetBackgroundColor(Color.Transparent);
 		}
 

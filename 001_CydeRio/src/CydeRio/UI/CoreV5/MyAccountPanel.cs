@@ -164,14 +164,11 @@ namespace CydeRio.UI.CoreV5
 
             mCheckBoxNotifications.Checked = mUser.ReceiveReplyToNotification;
 
-            // The tag constant EMAILTEXT (60) is reused here as the icon size, and
-            // UPDATEINFORMATIONBUTTON (30) as the corner radius, so renumbering those tags also
-            // changes the icon.
-            int myImageSize = BrateLin.AndroidTools.DpToPixels(EMAILTEXT);
+            int myImageSize = BrateLin.AndroidTools.DpToPixels(60);
             
             Picasso.With(MainActivity.INSTANCE.BaseContext)
                    .Load(ProjectMainActivity.GetImageUrl(mUser.Icon))
-                   .Transform(new RoundedCornersTransformation(UPDATEINFORMATIONBUTTON))
+                   .Transform(new RoundedCornersTransformation(30))
                    .Resize(myImageSize, myImageSize) // fixes centerCrop
                    .CenterCrop()
                    .Into(mImageViewUser);
@@ -254,8 +251,7 @@ namespace CydeRio.UI.CoreV5
             // size bounded.
             Bitmap resizedBitmap = AndroidTools.GetResizedBitmap(aBitmap, 800, 800);
             MemoryStream stream = new MemoryStream();
-            // JPEG quality reuses the tag value EMAILTEXT, which is 60.
-            resizedBitmap.Compress(Bitmap.CompressFormat.Jpeg, EMAILTEXT, stream);
+            resizedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 60, stream);
             byte[] bitmapData = stream.ToArray();
 
             if (bitmapData != null && this.onTakePicture != null)
@@ -289,11 +285,11 @@ namespace CydeRio.UI.CoreV5
 
         protected virtual void SetupUserIcon()
         {
-            int myImageSize = BrateLin.AndroidTools.DpToPixels(EMAILTEXT);
+            int myImageSize = BrateLin.AndroidTools.DpToPixels(60);
             
             Picasso.With(MainActivity.INSTANCE.BaseContext)
                    .Load(ProjectMainActivity.GetImageUrl(mUser.Icon))
-                   .Transform(new RoundedCornersTransformation(UPDATEINFORMATIONBUTTON))
+                   .Transform(new RoundedCornersTransformation(30))
                    .Resize(myImageSize, myImageSize) // fixes centerCrop
                    .CenterCrop()
                    .Into(mImageViewUser);
