@@ -43,8 +43,7 @@ namespace Solnetra {
 		}
 
 		/// <summary>
-		/// This constant has no summary of its own. The value is the full intent action string,
-		/// while the event constants below are bare names.
+		/// The full intent action string, while the event constants below are bare names.
 		/// </summary>
 		[Register ("REGISTER_BROAD_CAST_ACTION")]
 		public const string RegisterBroadCastAction = "com.solnetra.REGISTER_BROAD_CAST_ACTION";
@@ -755,7 +754,7 @@ namespace Solnetra {
 
 		static IntPtr id_setBeaconBackgroundMode_Landroid_content_Context_Z;
 		/// <summary>
-		/// Static method with no summary. The bool is passed through to Java unchanged.
+		/// The bool is passed through to Java unchanged.
 		/// </summary>
 		[Register ("setBeaconBackgroundMode", "(Landroid/content/Context;Z)V", "")]
 		public static unsafe void SetBeaconBackgroundMode (global::Android.Content.Context p0, bool p1)

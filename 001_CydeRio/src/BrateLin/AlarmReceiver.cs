@@ -38,7 +38,7 @@ namespace BrateLin
 
         public void ResetAlarms()
         {
-            AlarmHelper mAlarmHelper = new AlarmHelper((User)null);
+            AlarmHelper mAlarmHelper = new AlarmHelper();
             System.Collections.Generic.List<AlarmEntry> mAlarmEntries = mAlarmHelper.LoadAlarms();
 
             mAlarmHelper.SaveAlarms(mAlarmEntries);
@@ -69,10 +69,6 @@ namespace BrateLin
             intent1.PutExtra("notification_url", aAlarm.Url);
             intent1.PutExtra("notification_message", aAlarm.Body);
             intent1.PutExtra("notification_json", aAlarm.ToJson().ToString(Newtonsoft.Json.Formatting.None));
-            Intent intent2 = new Intent(context, typeof(ProjectMainActivity));
-            intent2.PutExtra("notification_url", aAlarm.Url);
-            intent2.PutExtra("notification_message", aAlarm.Body);
-            intent2.PutExtra("notification_json", aAlarm.ToJson().ToString(Newtonsoft.Json.Formatting.None));
 
             Toast toast = Toast.MakeText(context, aAlarm.Body ?? "", ToastLength.Long);
             toast.Show();

@@ -41,7 +41,6 @@ namespace BrateLin
 		public void SetNewAlarm(Context context, AlarmReceiver aAlarmReceiver)
 		{
 			ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences(context);
-			ISharedPreferencesEditor editor = prefs.Edit();
 			string mUserData = prefs.GetString("user_data", "NONE");
 
 			long mCurrentTimeMillis = Calendar.GetInstance(new Locale("en")).TimeInMillis;

@@ -81,7 +81,7 @@ namespace BrateLin
             {
                 // Tap position as a fraction of the track, e.g. a tap at x=150 on a 600 px wide
                 // container seeks to 0.25.
-                var progress = (float)e.Event.GetX() / (float)mPlayerContainer.Width;
+                var progress = e.Event.GetX() / mPlayerContainer.Width;
                 // Seeking only happens while audio is actually playing; taps when paused or
                 // stopped are ignored.
                 if (ProjectMainActivity.PINSTANCE.binder != null && ProjectMainActivity.PINSTANCE.binder.GetPlayerService().player != null && ProjectMainActivity.PINSTANCE.binder.GetPlayerService().player.IsPlaying)
@@ -205,7 +205,7 @@ namespace BrateLin
                     if (duration == 0)
                         return;
 
-                    float progress = (float)currentTime / (float)duration;
+                    float progress = (float)currentTime / duration;
 
                     SetProgress(progress);
                     // Integer division drops partial seconds, e.g. 65,999 ms shows as 01:05. Hours

@@ -45,7 +45,6 @@ namespace BrateLin
 
         public override void DrawCell(View aCell, CHThread mThread)
         {
-            CHThread thread = mThread;
             bool hasParent = false;
             bool isUser = false;
             bool hasChildThreads = false;
@@ -104,7 +103,7 @@ namespace BrateLin
                 hasChildThreads = true;
             }
 
-            if (thread.Children.Count == 0 && !hasParent) // Last thread has a reply button
+            if (mThread.Children.Count == 0 && !hasParent) // Last thread has a reply button
             {
                 hasReplyButton = true;
                 hasChildThreads = true;
@@ -135,7 +134,7 @@ namespace BrateLin
             textViewComment.TextFormatted = Html.FromHtml(mHtmlString);
 
             textViewUserName.Text = mThread.Author.Firstname;
-            Picasso.With(MainActivity.INSTANCE.BaseContext).Load(ProjectMainActivity.GetImageUrl(thread.Author.Icon)).Fit().CenterInside().Into(imageViewUser);
+            Picasso.With(MainActivity.INSTANCE.BaseContext).Load(ProjectMainActivity.GetImageUrl(mThread.Author.Icon)).Fit().CenterInside().Into(imageViewUser);
 
             linearLayout_button.Tag = vh;
             linearLayout_honored.Tag = vh;

@@ -82,15 +82,12 @@ namespace App.Shared{
             string[] cssFiles = { "ContentPage.css", "ThreadableListWebviewPanel.css"};
 
             string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
-	        CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
-
-	        WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, WEBVIEW);
-            panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
+	        SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, WEBVIEW), html, CydeRio_App.INSTANCE.lastFullUrl);
 		 
             AddRefresh();
 			// Each call to SetupUI adds another handler, so calling it twice makes each
 			// notification refresh twice.
-			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);           
+			CydeRio_App.INSTANCE.onRecievedNotification += GotNotification;           
         }
 
         /// <summary>

@@ -41,14 +41,12 @@ namespace App.Shared{
             string[] cssFiles = { "BaseContentList.css", "ResourcesListPanel.css"};
             string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
             
-		    CydeRio.UI.CoreV5.CustomWebviewPanel panel = this;
-		    WebView web = BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView> (panel, WEBVIEW);
-            panel.SetUpWebview (web, html, CydeRio_App.INSTANCE.lastFullUrl);
+		    SetUpWebview(BrateLin.Utils.CastedViewWithTag<BrateLin.SwipeableWebView>(this, WEBVIEW), html, CydeRio_App.INSTANCE.lastFullUrl);
 
             AddRefresh();
 			// Removed first, so a reused panel subscribes once.
 			CydeRio_App.INSTANCE.onRecievedNotification -= GotNotification;
-			CydeRio_App.INSTANCE.onRecievedNotification += new OnUserInput_SelectString(GotNotification);
+			CydeRio_App.INSTANCE.onRecievedNotification += GotNotification;
         }
 
         protected override void OnDestroy ()

@@ -170,12 +170,11 @@ namespace BrateLin.Activities
 			tBuilder.SetPositiveButton("Yes", delegate {
 				CydeRio_App.INSTANCE.ShowLoadingPanel("Loading");
 				// Unregister iterator
-				CydeRio_Services.INSTANCE.DeleteIterator(mContentIterator.Id, (int)mContentIterator.IteratorType, mContentIterator.LinkedContent.Id, OnIteratorQuit, OnIteratorQuit_Fail);
+				CydeRio_Services.INSTANCE.DeleteIterator(mContentIterator.Id, mContentIterator.IteratorType, mContentIterator.LinkedContent.Id, OnIteratorQuit, OnIteratorQuit_Fail);
 			});
 
 
-			Dialog tContantanConfirm = tBuilder.Create();
-			tContantanConfirm.Show();
+			tBuilder.Create().Show();
         }
 
 		private void OnIteratorQuit(string aSuccess)

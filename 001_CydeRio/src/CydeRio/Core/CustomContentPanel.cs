@@ -97,7 +97,7 @@ namespace CydeRio.Core
                 }
                 else if (mContent.GetFirstMetaDataByKey(Custom_App.METAKEY_SECTION_TITLE_OVERRIDE) != null)
                 {
-                    lTemplateText = mContent.GetFirstMetaDataByKey(Custom_App.METAKEY_SECTION_TITLE_OVERRIDE) + "";
+                    lTemplateText = mContent.GetFirstMetaDataByKey(Custom_App.METAKEY_SECTION_TITLE_OVERRIDE);
                 }
             }
 
@@ -225,7 +225,7 @@ namespace CydeRio.Core
                     // renders for the logged-in user; mWebView is checked because the WebView may be
                     // gone by then.
                     CydeRio_App.INSTANCE.RequireLogin(() => {
-                        if ((mWebView != null))
+                        if (mWebView != null)
                         {
                             CydeRio_Tools.EvaluateJavascript("setAppUser(" + CydeRio_App.INSTANCE.currentUser.ToJson().ToString(Newtonsoft.Json.Formatting.None) + ");  reembed();", mWebView);
                         }

@@ -366,8 +366,6 @@ namespace CydeRio.Core
 			}
 			else
 			{
-				var title = aBuckets.Count > 0 ? aBuckets[0] : "";
-
 				web = AndroidTools.GetActivityFromString("CustomContentPanel", typeof(CustomContentPanel));
 				((CustomContentPanel)web.Activity).SetContentView(Resource.Layout.activity_view_content);
 				((CustomContentPanel)web.Activity).SetOptions(0, -1, 0, true);

@@ -20,9 +20,7 @@ namespace CydeRio.Core
 			mApi.Request(Confg.APP_API_ROOT + "custom_api/api_home_get.php", parameters, (JToken response) => {
 				if ((string)response["success"] == "true")
 				{
-					Content items = new Content(response["content"]);
-
-					aOnComplete(items);
+					aOnComplete(new Content(response["content"]));
 				}
 				else
 				{

@@ -187,15 +187,15 @@ namespace CydeRio.Core
         {
             if (number >= 1000000000)//Greater than a billion
             {
-                return ((double)number / (double)1000000000).ToString("F1") + " G";
+                return ((double)number / 1000000000).ToString("F1") + " G";
             }
             else if (number >= 1000000)// Greater than a million
             {
-                return ((double)number / (double)1000000).ToString("F1") + " M";
+                return ((double)number / 1000000).ToString("F1") + " M";
             }
             else if (number >= 1000)// Greater than a thousand
             {
-                return ((double)number / (double)1000).ToString("F1") + " K";
+                return ((double)number / 1000).ToString("F1") + " K";
             }
             else
             {

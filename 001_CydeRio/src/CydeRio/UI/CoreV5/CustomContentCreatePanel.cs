@@ -55,9 +55,7 @@ namespace CydeRio.UI.CoreV5
 
             string html = new CydeRio.Core.Custom_WebHelper(jsFiles, cssFiles, preGlobalScript).GetHTML();
 
-	        CustomWebviewPanel panel = this;
-	        WebView web = Utils.CastedViewWithTag<SwipeableWebView> (panel, WEBVIEW);
-            panel.SetUpWebview (web, html, "rad");
+	        SetUpWebview(Utils.CastedViewWithTag<SwipeableWebView>(this, WEBVIEW), html, "rad");
             //the above treats this as a form of 'content authoring'
         }
 

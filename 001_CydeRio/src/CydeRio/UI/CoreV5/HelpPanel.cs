@@ -35,7 +35,7 @@ namespace CydeRio.UI.CoreV5
 		{
 			mPosition = aPosition;
 			HelpFragment lFragment = new HelpFragment();
-			((IStringFragment)lFragment).SetString(mScreens[aPosition].ToString(), aPosition);
+			lFragment.SetString(mScreens[aPosition].ToString(), aPosition);
 			SupportFragmentManager.BeginTransaction().Replace(Resource.Id.helpContainer, lFragment).Commit();
 		}
 
