@@ -15,9 +15,9 @@ namespace BrateLin
 		}
 
 		// Density-independent units to the screen's pixels.
-		public static int DpToPixels(int aPixels)
+		public static int DpToPixels(int aDp)
 		{
-			return (int)(aPixels * MainActivity.INSTANCE.Resources.DisplayMetrics.Density);
+			return (int)(aDp * MainActivity.INSTANCE.Resources.DisplayMetrics.Density);
 		}
 
 		// Decodes a photo at a power-of-two reduction that keeps both sides at 1024 or more.

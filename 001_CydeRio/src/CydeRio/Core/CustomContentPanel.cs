@@ -41,19 +41,6 @@ namespace CydeRio.Core
             mContentPanelWebview = Utils.CastedViewWithTag<WebView>(this, WEBVIEW);
         }
 
-        protected override void OnWebviewLoadCompleted()
-        {
-            base.OnWebviewLoadCompleted();
-
-            // 888 is the view tag of the loading dots; a layout without it is tolerated by the
-            // null check.
-            var lDotProgressView = Utils.CastedViewWithTag<ProgressBar>(this, 888);
-            if(lDotProgressView != null)
-            {
-                lDotProgressView.Visibility = ViewStates.Invisible;
-            }
-        }
-
         /// <summary>
         /// Only two sort choices are offered, all comments and the current user's comments.
         /// </summary>
