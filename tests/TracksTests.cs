@@ -150,7 +150,7 @@ namespace Tests
 
 			Run ("clock +1d");
 
-			Assert.Contains ("Pray now", Device.Toasts);
+			Assert.Contains (Device.Toasts, t => t.Text == "Pray now");
 			Assert.Equal (("Catalyst", "Pray now"), (Device.Notifications [0].Title, Device.Notifications [0].Text));
 			Assert.Equal ("/12/I Am A Placeholder/1", Device.Notifications [0].ContentIntent.Intent.GetStringExtra ("notification_url"));
 			Assert.Equal ("Pray now", ((Android.App.AlertDialog) Assert.Single (Device.Dialogs)).Message);
@@ -178,7 +178,7 @@ namespace Tests
 			Device.Advance (lAt.AddMinutes (1) - Device.Now);
 			Device.Pump ();
 
-			Assert.Equal (aFires, Device.Toasts.Contains ("Pray now"));
+			Assert.Equal (aFires, Device.Toasts.Any (t => t.Text == "Pray now"));
 			Assert.Equal (aFires, Device.Notifications.ContainsKey (0));
 			Assert.Equal (aRepeats ? new [] { lAt.AddDays (1) } : new DateTime [0], Device.Alarms.Select (a => Local (a.At)));
 		}

@@ -26,8 +26,7 @@ namespace Android.Host
 
 		public static readonly List<Activity> Activities = new List<Activity> ();
 		public static readonly List<Dialog> Dialogs = new List<Dialog> ();
-		public static readonly List<string> Toasts = new List<string> ();
-		internal static readonly List<(string Text, long Until)> ToastsShown = new List<(string, long)> ();
+		public static readonly List<(string Text, long Until)> Toasts = new List<(string, long)> ();
 		public static readonly Dictionary<int, Notification> Notifications = new Dictionary<int, Notification> ();
 		public static readonly List<Intent> ExternalIntents = new List<Intent> ();
 		public static readonly List<Alarm> Alarms = new List<Alarm> ();
@@ -54,7 +53,7 @@ namespace Android.Host
 			Components = AppDomain.CurrentDomain.GetAssemblies ().Append (App).Distinct ()
 				.Where (a => a == App || a.GetReferencedAssemblies ().Any (r => r.Name == "Mono.Android"))
 				.SelectMany (a => a.GetTypes ()).ToList ();
-			foreach (var l in new System.Collections.IList [] { Activities, Dialogs, Toasts, ToastsShown, ExternalIntents, Alarms, Errors, Receivers, Permissions, Android.Media.MediaPlayer.Loaded })
+			foreach (var l in new System.Collections.IList [] { Activities, Dialogs, Toasts, ExternalIntents, Alarms, Errors, Receivers, Permissions, Android.Media.MediaPlayer.Loaded })
 				l.Clear ();
 			Notifications.Clear (); SystemServices.Clear (); Services.Clear ();
 			lock (gate) {

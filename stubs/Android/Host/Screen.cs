@@ -85,7 +85,7 @@ namespace Android.Host
 					sb.AppendLine ("  " + line);
 			}
 			lock (Toasts)
-				foreach (var t in ToastsShown.Where (t => t.Until > Uptime))
+				foreach (var t in Toasts.Where (t => t.Until > Uptime))
 					sb.AppendLine ("toast: " + t.Text);
 			lock (Notifications)
 				foreach (var n in Notifications)

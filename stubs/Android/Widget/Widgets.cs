@@ -182,6 +182,6 @@ namespace Android.Widget
 		string text;
 		public static Toast MakeText (Context context, string text, ToastLength duration) => new Toast { text = text };
 		// Shown for its length: a long toast about 3.5 s of the device's clock.
-		public void Show () { lock (Device.Toasts) { Device.Toasts.Add (text); Device.ToastsShown.Add ((text, Device.Uptime + 3500)); } }
+		public void Show () { lock (Device.Toasts) Device.Toasts.Add ((text, Device.Uptime + 3500)); }
 	}
 }
