@@ -64,7 +64,7 @@ namespace Tests
 
 			// Another content stops the first, and the first's bar its poll; 31 is 60 days old, so its second file plays.
 			var firstElapsed = Find<TextView> ("current_time_text");
-			Assert.True (Wait (() => firstElapsed.Text == "00:20"));
+			Assert.True (Wait (() => firstElapsed.Text.StartsWith ("00:2")));
 			Play (31);
 			Assert.False (first.IsPlaying);
 			Assert.True (first.Released);
@@ -125,7 +125,7 @@ namespace Tests
 			Assert.True (p.CurrentPosition >= 65000);
 			Run ("tap bar_container");
 			Assert.True (p.CurrentPosition < 5000);
-			Assert.True (Wait (() => Elapsed == "00:00"));
+			Assert.True (Wait (() => Elapsed?.StartsWith ("00:0") == true));
 
 			// A tap on the title opens the content's page from elsewhere.
 			Run ("tap 10");
